@@ -86,9 +86,8 @@ public class BottlesThrowFromRight : MonoBehaviour {
         if (currValue == _Bottles.Length - 1) {
 
 
-            // Stores a world position but restores it as a local one; the two match only when the
-            // parent has no transformed parent.
-            Parent_Bottles.transform.localPosition = FirstPlace;
+            // Restores the world position saved in Awake.
+            Parent_Bottles.transform.position = FirstPlace;
 
             MySystem.MyDebug.Log("myplaceReset:: " + FirstPlace);
 

@@ -53,10 +53,9 @@ public class LevelComplete_Tween : MonoBehaviour {
     void Start() {
 
 
-        // Creates the star string on first run with forty '0' chars, so levels past forty would
-        // index outside it.
+        // Creates the star string on first run with fifty '0' chars, one per level.
         if (!PlayerPrefs.HasKey(StaticVariables.LevelStarsNew)) {
-            PlayerPrefs.SetString(StaticVariables.LevelStarsNew, "0000000000000000000000000000000000000000");
+            PlayerPrefs.SetString(StaticVariables.LevelStarsNew, "00000000000000000000000000000000000000000000000000");
         }
 
         // Hidden until ShowScoreTween turns it on.
@@ -109,9 +108,9 @@ public class LevelComplete_Tween : MonoBehaviour {
 
 
         //Checking left sec with total time.If it is greater than half value of total time-then 3 stars else 2 stars
-        if (TimerScript.myScript.Sec >= GameManager.Instance.Time_values[GameManager.Level_Present]/2) {
+        if (TimerScript.myScript.Sec >= GameManager.Instance.Time_values[GameManager.Level_Present - 1]/2) {
 
-            MySystem.MyDebug.Log("----Perfect Game Got 3 Stars" + TimerScript.myScript.Sec + "Time::: " + GameManager.Instance.Time_values[GameManager.Level_Present]);
+            MySystem.MyDebug.Log("----Perfect Game Got 3 Stars" + TimerScript.myScript.Sec + "Time::: " + GameManager.Instance.Time_values[GameManager.Level_Present - 1]);
 
             //scaling the stars
             iTween.ScaleTo(Stars[0].gameObject, iTween.Hash("x", 1,

@@ -25,7 +25,7 @@ public class MenuAdHandler : MonoBehaviour {
         if (MyAdsUtils.Is_NetworkAvail())
         {
             MenuAdObj.gameObject.SetActive(true);
-            if(MyAdsManager.myScript.GameOrientation== GameOrientation.Portrait)
+            if(MyAdsManager.myScript.GameOrientation== MyAdsManager.GameOrientations.Portrait)
             {
                 MenuAdTexture = new Texture2D(600, 372, TextureFormat.RGB24, false);
             }

@@ -38,7 +38,7 @@ public class MenuHandler : MonoBehaviour
     /// </summary>
     public static int LevelsPage_Count;
     public GameObject UpgradeCam_Setup;
-    public static string OnceShow, OnceShowString;
+    public static string OnceShow, OnceShowString = "OnceShowA";
     public Text D_BonusMatter_Text;
 
     [Header("Audios")]
@@ -349,7 +349,7 @@ public class MenuHandler : MonoBehaviour
 
     public void GunsUnlocked_Success()
     {
-        RS_SetPrefsHash.SetHashPrefs_String(StaticVariables.TotalUnlocked_Gun, "11111");
+        PlayerPrefs.SetString(StaticVariables.TotalUnlocked_Gun, "11111");
         GunSelectionManger.Instance.Btn_UnLockAll.SetActive(false);
     }
     public void LevelUnlocked_Success()

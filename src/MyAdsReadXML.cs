@@ -246,7 +246,7 @@ public class MyAdsReadXML : MonoBehaviour
 			Is_MainMenuAd = ((MyMainXML.SelectNodes("myadscontroler/menuad")[0].Attributes.GetNamedItem("isneed").Value == "1") ? true : false);
 			if (Is_MainMenuAd)
 			{
-				if (MyAdsManager.myScript.GameOrientation == MyAdsManager.eRotation.LANDSCAPE)
+				if (MyAdsManager.myScript.GameOrientation == MyAdsManager.GameOrientations.Landscape)
 				{
 					URL_AllMenuAdImgs = MyMainXML.SelectNodes("myadscontroler/menuad")[0].Attributes.GetNamedItem("menuadimglink_land").Value.Split(',');
 				}
@@ -400,7 +400,7 @@ public class MyAdsReadXML : MonoBehaviour
 			}
 			MyDebug.Log("Download_MiniMoreGames : " + URL_AllMiniGamesLinksTo[j].Split('=')[1]);
 			string text2 = URL_AllMiniGamesLinksTo[j].Split('=')[1];
-			string[] array = MyMainXML.SelectNodes("myadscontroler/minimoregames")[0].Attributes.GetNamedItem("gamenames").Value.Split(',');
+			string[] array = (IsMiniMoreGamesNeed_GameXML ? MyGameXML : MyMainXML).SelectNodes("myadscontroler/minimoregames")[0].Attributes.GetNamedItem("gamenames").Value.Split(',');
 			if (!MyAdsUtils.myScript.Is_GameInstalled(text2) && Application.identifier != text2)
 			{
 				num2++;
@@ -570,7 +570,7 @@ public class MyAdsReadXML : MonoBehaviour
 		Is_GameMenuAd = ((MyGameXML.SelectNodes("myadscontroler/menuad")[0].Attributes.GetNamedItem("isneed").Value == "1") ? true : false);
 		if (Is_GameMenuAd)
 		{
-			if (MyAdsManager.myScript.GameOrientation == MyAdsManager.eRotation.LANDSCAPE)
+			if (MyAdsManager.myScript.GameOrientation == MyAdsManager.GameOrientations.Landscape)
 			{
 				URL_AllMenuAdImgs = MyGameXML.SelectNodes("myadscontroler/menuad")[0].Attributes.GetNamedItem("menuadimglink_land").Value.Split(',');
 			}

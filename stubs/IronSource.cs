@@ -1,0 +1,123 @@
+// Stand-in for the ironSource ads SDK: an interstitial is ready once loaded and is used up by
+// showing it; the rewarded video is available after init and rewards each time it is shown.
+using System;
+
+public class IronSource
+{
+    private static IronSource agent;
+    private bool initialized;
+    private bool interstitialReady;
+
+    private IronSource()
+    {
+    }
+
+    public static IronSource Agent
+    {
+        get
+        {
+            if (agent == null)
+            {
+                agent = new IronSource();
+            }
+            return agent;
+        }
+    }
+
+    public void init(string appKey)
+    {
+        initialized = true;
+        Console.WriteLine("ironSource: initialized " + appKey);
+    }
+
+    public void loadInterstitial()
+    {
+        interstitialReady = true;
+        Console.WriteLine("ironSource: interstitial loaded");
+        IronSourceEvents.RaiseInterstitialAdReady();
+    }
+
+    public bool isInterstitialReady()
+    {
+        return interstitialReady;
+    }
+
+    public void showInterstitial()
+    {
+        if (!interstitialReady)
+        {
+            return;
+        }
+        interstitialReady = false;
+        Console.WriteLine("ironSource: interstitial shown");
+        IronSourceEvents.RaiseInterstitialAdClosed();
+    }
+
+    public bool isRewardedVideoAvailable()
+    {
+        return initialized;
+    }
+
+    public void showRewardedVideo()
+    {
+        if (!initialized)
+        {
+            return;
+        }
+        Console.WriteLine("ironSource: rewarded video shown");
+        IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement("reward", 1));
+    }
+}
+
+public static class IronSourceEvents
+{
+    public static event Action onInterstitialAdReadyEvent;
+    public static event Action onInterstitialAdClosedEvent;
+    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+
+    internal static void RaiseInterstitialAdReady()
+    {
+        if (onInterstitialAdReadyEvent != null)
+        {
+            onInterstitialAdReadyEvent();
+        }
+    }
+
+    internal static void RaiseInterstitialAdClosed()
+    {
+        if (onInterstitialAdClosedEvent != null)
+        {
+            onInterstitialAdClosedEvent();
+        }
+    }
+
+    internal static void RaiseRewardedVideoAdRewarded(IronSourcePlacement placement)
+    {
+        if (onRewardedVideoAdRewardedEvent != null)
+        {
+            onRewardedVideoAdRewardedEvent(placement);
+        }
+    }
+}
+
+public class IronSourcePlacement
+{
+    private readonly string rewardName;
+    private readonly int rewardAmount;
+
+    public IronSourcePlacement(string rewardName, int rewardAmount)
+    {
+        this.rewardName = rewardName;
+        this.rewardAmount = rewardAmount;
+    }
+
+    public string getRewardName()
+    {
+        return rewardName;
+    }
+
+    public int getRewardAmount()
+    {
+        return rewardAmount;
+    }
+}

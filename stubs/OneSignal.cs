@@ -1,0 +1,29 @@
+// Stand-in for the OneSignal push-notification SDK: starting it only prints and remembers the app id.
+using System;
+
+public static class OneSignal
+{
+    public static string AppId { get; private set; }
+
+    public static Builder StartInit(string appId)
+    {
+        Console.WriteLine("OneSignal: init " + appId);
+        return new Builder(appId);
+    }
+
+    public class Builder
+    {
+        private readonly string appId;
+
+        internal Builder(string appId)
+        {
+            this.appId = appId;
+        }
+
+        public void EndInit()
+        {
+            AppId = appId;
+            Console.WriteLine("OneSignal: started " + appId);
+        }
+    }
+}
