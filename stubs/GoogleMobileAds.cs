@@ -33,40 +33,13 @@ namespace GoogleMobileAds.Api
 
         public class Builder
         {
-            public Builder AddTestDevice(string deviceId)
-            {
-                return this;
-            }
-
-            public Builder AddKeyword(string keyword)
-            {
-                return this;
-            }
-
-            public Builder SetGender(Gender gender)
-            {
-                return this;
-            }
-
-            public Builder SetBirthday(DateTime birthday)
-            {
-                return this;
-            }
-
-            public Builder TagForChildDirectedTreatment(bool childDirected)
-            {
-                return this;
-            }
-
-            public Builder AddExtra(string key, string value)
-            {
-                return this;
-            }
-
-            public AdRequest Build()
-            {
-                return new AdRequest();
-            }
+            public Builder AddTestDevice(string deviceId) => this;
+            public Builder AddKeyword(string keyword) => this;
+            public Builder SetGender(Gender gender) => this;
+            public Builder SetBirthday(DateTime birthday) => this;
+            public Builder TagForChildDirectedTreatment(bool childDirected) => this;
+            public Builder AddExtra(string key, string value) => this;
+            public AdRequest Build() => new AdRequest();
         }
     }
 
@@ -85,10 +58,7 @@ namespace GoogleMobileAds.Api
             this.name = name;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
+        public override string ToString() => name;
     }
 
     public enum AdPosition
@@ -113,11 +83,11 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    public class BannerView
+    // What banners, interstitials and rewarded videos share: an ad unit that loads at once and raises its events.
+    public abstract class Ad
     {
-        private readonly string adUnitId;
-        private readonly AdSize size;
-        private readonly AdPosition position;
+        protected string adUnitId;
+        protected bool loaded;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -125,162 +95,83 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public BannerView(string adUnitId, AdSize size, AdPosition position)
+        protected void Load(string kind)
         {
-            this.adUnitId = adUnitId;
-            this.size = size;
-            this.position = position;
+            loaded = true;
+            Console.WriteLine("AdMob: " + kind + " loaded " + adUnitId);
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public void LoadAd(AdRequest request)
+        public bool IsLoaded() => loaded;
+
+        // Shows a loaded ad once: it opens, runs what the kind adds, and closes.
+        protected void Present(string kind, Action whileOpen)
         {
-            Console.WriteLine("AdMob: banner loaded " + adUnitId + " (" + size + ", " + position + ")");
-            if (OnAdLoaded != null)
+            if (!loaded)
             {
-                OnAdLoaded(this, EventArgs.Empty);
+                return;
             }
-        }
-
-        public void Show()
-        {
-            Console.WriteLine("AdMob: banner shown " + adUnitId);
-        }
-
-        public void Hide()
-        {
-            Console.WriteLine("AdMob: banner hidden " + adUnitId);
-        }
-
-        public void Destroy()
-        {
+            loaded = false;
+            Console.WriteLine("AdMob: " + kind + " shown " + adUnitId);
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            whileOpen?.Invoke();
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 
-    public class InterstitialAd
+    public class BannerView : Ad
     {
-        private readonly string adUnitId;
-        private bool loaded;
+        public BannerView(string adUnitId, AdSize size, AdPosition position)
+        {
+            this.adUnitId = adUnitId + " (" + size + ", " + position + ")";
+        }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
+        public void LoadAd(AdRequest request) => Load("banner");
 
+        public void Destroy()
+        {
+            loaded = false;
+            Console.WriteLine("AdMob: banner destroyed " + adUnitId);
+        }
+    }
+
+    public class InterstitialAd : Ad
+    {
         public InterstitialAd(string adUnitId)
         {
             this.adUnitId = adUnitId;
         }
 
-        public void LoadAd(AdRequest request)
-        {
-            loaded = true;
-            Console.WriteLine("AdMob: interstitial loaded " + adUnitId);
-            if (OnAdLoaded != null)
-            {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
-        }
+        public void LoadAd(AdRequest request) => Load("interstitial");
 
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
+        public void Show() => Present("interstitial", null);
 
-        public void Show()
-        {
-            if (!loaded)
-            {
-                return;
-            }
-            loaded = false;
-            Console.WriteLine("AdMob: interstitial shown " + adUnitId);
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
-            if (OnAdClosed != null)
-            {
-                OnAdClosed(this, EventArgs.Empty);
-            }
-        }
-
-        public void Destroy()
-        {
-            loaded = false;
-        }
+        public void Destroy() => loaded = false;
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : Ad
     {
         private static RewardBasedVideoAd instance;
-        private string adUnitId;
-        private bool loaded;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         private RewardBasedVideoAd()
         {
         }
 
-        public static RewardBasedVideoAd Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new RewardBasedVideoAd();
-                }
-                return instance;
-            }
-        }
+        public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            loaded = true;
-            Console.WriteLine("AdMob: rewarded video loaded " + adUnitId);
-            if (OnAdLoaded != null)
-            {
-                OnAdLoaded(this, EventArgs.Empty);
-            }
+            Load("rewarded video");
         }
 
-        public bool IsLoaded()
+        public void Show() => Present("rewarded video", () =>
         {
-            return loaded;
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-            {
-                return;
-            }
-            loaded = false;
-            Console.WriteLine("AdMob: rewarded video shown " + adUnitId);
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
-            if (OnAdStarted != null)
-            {
-                OnAdStarted(this, EventArgs.Empty);
-            }
-            if (OnAdRewarded != null)
-            {
-                OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
-            }
-            if (OnAdClosed != null)
-            {
-                OnAdClosed(this, EventArgs.Empty);
-            }
-        }
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+        });
     }
 }

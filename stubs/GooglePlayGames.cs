@@ -94,10 +94,7 @@ namespace GooglePlayGames
                 progress[achievementId] = Math.Max(kept, progressDone);
                 Console.WriteLine("Play Games: achievement " + achievementId + " at " + progress[achievementId] + "%");
             }
-            if (callback != null)
-            {
-                callback(success);
-            }
+            callback?.Invoke(success);
         }
 
         public void IncrementAchievement(string achievementId, int stepsToAdd, Action<bool> callback)
@@ -110,10 +107,7 @@ namespace GooglePlayGames
                 steps[achievementId] = kept + stepsToAdd;
                 Console.WriteLine("Play Games: achievement " + achievementId + " at " + steps[achievementId] + " steps");
             }
-            if (callback != null)
-            {
-                callback(success);
-            }
+            callback?.Invoke(success);
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
@@ -128,10 +122,7 @@ namespace GooglePlayGames
                 }
                 Console.WriteLine("Play Games: score " + score + " on " + board + " (best " + bestScores[board] + ")");
             }
-            if (callback != null)
-            {
-                callback(success);
-            }
+            callback?.Invoke(success);
         }
 
         public void ShowAchievementsUI()
@@ -152,10 +143,7 @@ namespace GooglePlayGames
             {
                 authenticated = true;
                 Console.WriteLine("Play Games: signed in");
-                if (callback != null)
-                {
-                    callback(true);
-                }
+                callback?.Invoke(true);
             }
 
             public void SignOut()

@@ -75,29 +75,9 @@ public static class IronSourceEvents
     public static event Action onInterstitialAdClosedEvent;
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
 
-    internal static void RaiseInterstitialAdReady()
-    {
-        if (onInterstitialAdReadyEvent != null)
-        {
-            onInterstitialAdReadyEvent();
-        }
-    }
-
-    internal static void RaiseInterstitialAdClosed()
-    {
-        if (onInterstitialAdClosedEvent != null)
-        {
-            onInterstitialAdClosedEvent();
-        }
-    }
-
-    internal static void RaiseRewardedVideoAdRewarded(IronSourcePlacement placement)
-    {
-        if (onRewardedVideoAdRewardedEvent != null)
-        {
-            onRewardedVideoAdRewardedEvent(placement);
-        }
-    }
+    internal static void RaiseInterstitialAdReady() => onInterstitialAdReadyEvent?.Invoke();
+    internal static void RaiseInterstitialAdClosed() => onInterstitialAdClosedEvent?.Invoke();
+    internal static void RaiseRewardedVideoAdRewarded(IronSourcePlacement placement) => onRewardedVideoAdRewardedEvent?.Invoke(placement);
 }
 
 public class IronSourcePlacement
