@@ -1293,6 +1293,7 @@ public class MyAdsManager : MonoBehaviour {
                 {
                     MyDebug.Log("PromoCode Used Already");
                     ToastMessage.showToast("PromoCode Used Already");
+                    return;
                 }
             }
             else if (_tempint >= MyAdsReadXML.myScript.Promocodes.Length)

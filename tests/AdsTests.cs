@@ -191,15 +191,15 @@ public class AdsTests : GameTest, IDisposable
     public void Job_19_A_promo_code_pays_once_then_says_used_and_a_wrong_code_says_so()
     {
         ToMenuClaimed();
-        Ads.CheckFor_PromoCode("SHOOTER500");
-        Assert.Equal(1000, Coins);
-        Assert.Contains("Toast: 500 Coins are added Successfully", Output);
-        Ads.CheckFor_PromoCode("SHOOTER500");
-        Assert.Equal(1000, Coins);
+        Ads.CheckFor_PromoCode("BOTTLES100");
+        Assert.Equal(600, Coins);
+        Assert.Contains("Toast: 100 Coins are added Successfully", Output);
+        Ads.CheckFor_PromoCode("BOTTLES100");
+        Assert.Equal(600, Coins);
         Assert.Contains("Toast: PromoCode Used Already", Output);
         Assert.Equal(0, Count("Incorrect"));
         Ads.CheckFor_PromoCode("bottles");
-        Assert.Equal(1000, Coins);
+        Assert.Equal(600, Coins);
         Assert.Equal(1, Count("Toast: PromoCode Entered Incorrect"));
     }
 
