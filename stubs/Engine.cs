@@ -186,10 +186,10 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToList()) Wake(child.gameObject);
         }
 
-        internal static IEnumerable<Component> FindAll(Type type) =>
+        internal static IEnumerable<Object> FindAll(Type type) =>
             live.Where(go => !go.destroyed && !go.isPrefab && go.activeInHierarchy)
                 .SelectMany(go => type == typeof(GameObject) ? new Object[] { go } : go.components.Cast<Object>())
-                .Where(o => type.IsInstanceOfType(o) && !o.destroyed).Cast<Component>();
+                .Where(o => type.IsInstanceOfType(o) && !o.destroyed);
 
         static MethodInfo Method(Type type, string name)
         {
@@ -209,7 +209,7 @@ namespace UnityEngine
             MethodInfo method = Method(script.GetType(), name);
             if (method == null) return null;
             ParameterInfo[] parameters = method.GetParameters();
-            object[] args = parameters.Length == 0 ? null : new object[] { withValue ? Convert(value, parameters[0].ParameterType) : parameters[0].DefaultValue };
+            object[] args = parameters.Length == 0 ? null : new object[] { withValue ? Convert(value, parameters[0].ParameterType) : parameters[0].HasDefaultValue ? parameters[0].DefaultValue : null };
             try
             {
                 return method.Invoke(script, args);
