@@ -4,7 +4,7 @@ using Xunit;
 public class BootTests : GameTest
 {
     [Fact]
-    public void Boot_reads_the_bundled_configs_and_opens_the_menu()
+    public void Job_01_Boot_reads_the_bundled_configs_requests_ads_and_opens_the_menu()
     {
         ToMenu();
         Assert.Equal("MenuScene", Engine.ActiveSceneName);
