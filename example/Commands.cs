@@ -73,14 +73,16 @@ public static class Commands
         }
         try
         {
-            method.Invoke(script, args);
+            object result = method.Invoke(script, args);
+            if (method.ReturnType != typeof(void))
+            {
+                Console.WriteLine(target + " returned " + result);
+            }
         }
         catch (TargetInvocationException e)
         {
             // Printed and kept as the engine does with a script's exception; the game goes on.
-            Exception error = e.InnerException ?? e;
-            Engine.Errors.Add(error);
-            Console.WriteLine("Exception: " + error.GetType().Name + ": " + error.Message + Environment.NewLine + error.StackTrace);
+            Engine.Report(e.InnerException ?? e);
         }
         Engine.Frame();
     }

@@ -227,7 +227,7 @@ namespace UnityEngine
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        internal static void Report(Exception e)
+        public static void Report(Exception e)
         {
             Errors.Add(e);
             Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
