@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The game's four scenes, made from the classes of src/ with the fields an editor would fill.
-/// In the game scene the shooter stands at the origin looking along +z; bottles stand in a row
+/// In the game scene the shooter stands at x = -6.7 looking along +z; bottles stand in a row
 /// straight ahead (z = 10, 12, ...), the ground's top is at y = -2.
 /// </summary>
 public static class Scenes
@@ -294,7 +294,7 @@ public static class Scenes
         fail.Fail_Condition = Label("FailReason", game.LevelFail_UI);
         fail.MyCondText = new[] { "Time is up", "Out of bullets", "Level failed" };
 
-        GameObject shooter = Make("Main Camera");
+        GameObject shooter = Make("Main Camera", null, LineOfFireX);
         shooter.AddComponent<Camera>();
         shooter.AddComponent<genericShooter>();
 
@@ -324,7 +324,7 @@ public static class Scenes
         game.BreakPrefab = breakEffect;
 
         // Levels 2-6 each hold a bottle thrower, 7-19 a row of bottles and a scene prop, the others a row of bottles.
-        GameObject levels = Make("Levels");
+        GameObject levels = Make("Levels", null, LineOfFireX);
         game.Levels = new GameObject[LevelCount];
         for (int n = 1; n <= LevelCount; n++)
         {
@@ -345,14 +345,19 @@ public static class Scenes
         game.BottlesPerLevels_Values = Enumerable.Range(1, LevelCount).Select(Bottles).ToArray();
     }
 
-    // A thrower beside the line of fire, holding the level's target of bottles, throwing them across it.
-    // Each force acts as a velocity change of force × 0.02 (mass 1): a thrust of 500 is 10 m/s up; with
-    // the side forces and drags below the bottles fly about 2 s and land on the ground 8 to 16 m away.
+    // BottlesThrow puts its bottles back at (-6.7, -1.35, 16.01) in the world, so the line of fire and
+    // the levels stand at that x, and every thrower at that place.
+    const float LineOfFireX = -6.7f;
+
+    // A thrower under the line of fire, holding the level's target of bottles, throwing each up onto it.
+    // Each force acts as a velocity change of force × 0.02 (mass 1). The throwers pass a world axis as a
+    // relative force, so it turns twice: turned 45° about y, a thrower's side force pushes along +z, down
+    // the line of fire. The thrusts below (for each script's drag) lift a bottle 1.35 m, to the line of
+    // fire, in about 0.5 s; it stays on it from about 0.2 s to 0.8 s after the throw, then lands.
     static void Thrower(int level, GameObject parent)
     {
-        // BottlesThrow puts its bottles back at (-6.7, -1.35, 16.01) in the world, so it stands there.
-        float side = level == 3 || level == 6 ? -8 : 8;
-        GameObject thrower = level == 2 ? Make("BottlesThrower", parent, -6.7f, -1.35f, 16.01f) : Make("BottlesThrower", parent, side, 0, 18);
+        GameObject thrower = Make("BottlesThrower", parent, 0, -1.35f, 16.01f);
+        thrower.transform.localRotation = Quaternion.Euler(0, level == 3 || level == 6 ? -45 : 45, 0);
         GameObject bottles = Make("Parent_Bottles", thrower);
         for (int i = 0; i < Bottles(level); i++)
         {
@@ -361,34 +366,33 @@ public static class Scenes
         switch (level)
         {
             case 2:
-                // It throws along its -x axis: a negative side force sends the bottles toward +x.
                 BottlesThrow up = thrower.AddComponent<BottlesThrow>();
                 up.Parent_Bottles = bottles;
-                up.Thrust = 500;
-                up.SideForce = -400;
+                up.Thrust = 260;
+                up.SideForce = 300;
                 break;
             case 3:
                 BottlesThrowFromLeft fromLeft = thrower.AddComponent<BottlesThrowFromLeft>();
                 fromLeft.Parent_Bottles = bottles;
-                fromLeft.Thrust = 500;
+                fromLeft.Thrust = 320;
                 fromLeft.SideForce = 800;
                 break;
             case 4:
                 BottlesThrowFromRight fromRight = thrower.AddComponent<BottlesThrowFromRight>();
                 fromRight.Parent_Bottles = bottles;
-                fromRight.Thrust = 500;
+                fromRight.Thrust = 340;
                 fromRight.SideForce = 800;
                 break;
             case 5:
                 BottleThrowLeftChrist left = thrower.AddComponent<BottleThrowLeftChrist>();
                 left.Parent_Bottles = bottles;
-                left.Thrust = 500;
+                left.Thrust = 320;
                 left.LeftForce = 800;
                 break;
             case 6:
                 BottleThrowRightChrist right = thrower.AddComponent<BottleThrowRightChrist>();
                 right.Parent_Bottles = bottles;
-                right.Thrust = 500;
+                right.Thrust = 320;
                 right.SideForce = 800;
                 break;
         }

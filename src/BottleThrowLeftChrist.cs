@@ -45,6 +45,30 @@ public class BottleThrowLeftChrist : MonoBehaviour {
 
 
 
+        // On the tick after the last bottle, all are reset and the index goes back to 0.
+        if (currValue == _Bottles.Length) {
+            Parent_Bottles.transform.position = FirstPlace;
+            MySystem.MyDebug.Log("myplace:: " + FirstPlace);
+            MySystem.MyDebug.Log("BOTTLESLENGTH:: " + _Bottles.Length);
+            for (int i = 0; i < _Bottles.Length; i++) {
+                Destroy(_Bottles[i].gameObject.GetComponent<Rigidbody>());
+
+                _Bottles[i].transform.localPosition = new Vector3(0, 0, 0);
+                _Bottles[i].transform.localRotation = Quaternion.identity;
+                _Bottles[i].SetActive(false);
+
+                _Bottles[i].GetComponent<MeshRenderer>().enabled = true;
+                _Bottles[i].GetComponent<Collider>().enabled = true;
+
+                MySystem.MyDebug.Log("myplace:: " + FirstPlace);
+
+            }
+            currValue = 0;
+
+            MySystem.MyDebug.Log("loop of Bottles");
+            return;
+        }
+
         MySystem.MyDebug.Log("CurValue::" + currValue);
 
         _Bottles[currValue].gameObject.SetActive(true);
@@ -66,32 +90,7 @@ public class BottleThrowLeftChrist : MonoBehaviour {
         }
 
 
-        // After the last bottle, all are reset and the index goes back to 0.
-        if (currValue == _Bottles.Length - 1) {
-            Parent_Bottles.transform.position = FirstPlace;
-            MySystem.MyDebug.Log("myplace:: " + FirstPlace);
-            MySystem.MyDebug.Log("BOTTLESLENGTH:: " + _Bottles.Length);
-            for (int i = 0; i < _Bottles.Length; i++) {
-                Destroy(_Bottles[i].gameObject.GetComponent<Rigidbody>());
-
-                _Bottles[i].transform.localPosition = new Vector3(0, 0, 0);
-                _Bottles[i].transform.localRotation = Quaternion.identity;
-                _Bottles[i].SetActive(false);
-
-                _Bottles[i].GetComponent<MeshRenderer>().enabled = true;
-                _Bottles[i].GetComponent<Collider>().enabled = true;
-
-                MySystem.MyDebug.Log("myplace:: " + FirstPlace);
-
-            }
-            currValue = 0;
-
-            MySystem.MyDebug.Log("loop of Bottles");
-        }
-        else {
-
-            currValue++;
-        }
+        currValue++;
 
     }
 

@@ -41,24 +41,7 @@ public class BottleThrowRightChrist : MonoBehaviour
         if (GameManager.Instance.Check_GameState == GameManager.GameStates.InGame)
         {
 
-            MySystem.MyDebug.Log("CurValue::" + currValue);
-            _Bottles[currValue].gameObject.SetActive(true);
-            CurrentBottle = _Bottles[currValue].gameObject;
-            if (CurrentBottle.GetType() != typeof(Rigidbody))
-            {
-                CurrentBottle.AddComponent<Rigidbody>();
-            }
-            if (CurrentBottle != null)
-            {
-                // This is the integer overload, so it gives whole numbers from 750 to 849.
-                SideForce = Random.Range(750, 850);
-                CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(transform.up * Thrust);
-                CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(transform.right * SideForce);
-                CurrentBottle.gameObject.GetComponent<Rigidbody>().drag = 1.2f;
-                GameManager.Instance.PageScale_Sound.Play();
-            }
-
-            if (currValue == _Bottles.Length - 1)
+            if (currValue == _Bottles.Length)
             {
                 Parent_Bottles.transform.position = InitialPlace;
 
@@ -81,11 +64,27 @@ public class BottleThrowRightChrist : MonoBehaviour
 
                 currValue = 0;
                 MySystem.MyDebug.Log("loop of Bottles");
+                return;
             }
-            else
+
+            MySystem.MyDebug.Log("CurValue::" + currValue);
+            _Bottles[currValue].gameObject.SetActive(true);
+            CurrentBottle = _Bottles[currValue].gameObject;
+            if (CurrentBottle.GetType() != typeof(Rigidbody))
             {
-                currValue++;
+                CurrentBottle.AddComponent<Rigidbody>();
             }
+            if (CurrentBottle != null)
+            {
+                // This is the integer overload, so it gives whole numbers from 750 to 849.
+                SideForce = Random.Range(750, 850);
+                CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(transform.up * Thrust);
+                CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(transform.right * SideForce);
+                CurrentBottle.gameObject.GetComponent<Rigidbody>().drag = 1.2f;
+                GameManager.Instance.PageScale_Sound.Play();
+            }
+
+            currValue++;
         }
 
     }

@@ -55,6 +55,28 @@ public class BottlesThrow : MonoBehaviour {
 
 
 
+        // Resets on the tick after the last throw, so the last bottle flies like the others; a
+        // throw waits for the next tick, as the removed Rigidbody goes only at the end of the frame.
+        if (currValue == _Bottles.Length) {
+            Parent_Bottles.transform.position = FirstPlace;
+            MySystem.MyDebug.Log("myplace:: " + FirstPlace);
+            for (int i = 0; i < _Bottles.Length; i++) {
+                // Removing the Rigidbody stops the physics so the local reset holds.
+                Destroy(_Bottles[i].gameObject.GetComponent<Rigidbody>());
+
+
+                _Bottles[i].transform.localPosition = new Vector3(0, 0, 0);
+                _Bottles[i].transform.localRotation = Quaternion.identity;
+                _Bottles[i].SetActive(false);
+
+
+            }
+            currValue = 0;
+
+            MySystem.MyDebug.Log("loop of Bottles");
+            return;
+        }
+
         MySystem.MyDebug.Log("CurValue::" + currValue);
 
         _Bottles[currValue].gameObject.SetActive(true);
@@ -75,30 +97,7 @@ public class BottlesThrow : MonoBehaviour {
 
         }
 
-        // Resets right after the last bottle is thrown, so that bottle is cleared before the next
-        // tick.
-        if (currValue == _Bottles.Length - 1) {
-            Parent_Bottles.transform.position = FirstPlace;
-            MySystem.MyDebug.Log("myplace:: " + FirstPlace);
-            for (int i = 0; i < _Bottles.Length; i++) {
-                // Removing the Rigidbody stops the physics so the local reset holds.
-                Destroy(_Bottles[i].gameObject.GetComponent<Rigidbody>());
-
-
-                _Bottles[i].transform.localPosition = new Vector3(0, 0, 0);
-                _Bottles[i].transform.localRotation = Quaternion.identity;
-                _Bottles[i].SetActive(false);
-
-
-            }
-            currValue = 0;
-
-            MySystem.MyDebug.Log("loop of Bottles");
-        }
-        else {
-
-            currValue++;
-        }
+        currValue++;
 
     }
 

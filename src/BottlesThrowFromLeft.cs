@@ -46,6 +46,28 @@ public class BottlesThrowFromLeft : MonoBehaviour {
         }
 
 
+        if (currValue == _Bottles.Length) {
+            Parent_Bottles.transform.position = FirstPlace;
+            MySystem.MyDebug.Log("myplace:: " + FirstPlace);
+            for (int i = 0; i < _Bottles.Length; i++) {
+                Destroy(_Bottles[i].gameObject.GetComponent<Rigidbody>());
+
+                _Bottles[i].transform.localPosition = new Vector3(0, 0, 0);
+                _Bottles[i].transform.localRotation = Quaternion.identity;
+                _Bottles[i].SetActive(false);
+
+                // Shows and re-enables the renderer and collider again for the next round.
+                _Bottles[i].GetComponent<MeshRenderer>().enabled = true;
+                _Bottles[i].GetComponent<Collider>().enabled = true;
+
+            }
+
+            currValue = 0;
+
+            MySystem.MyDebug.Log("loop of Bottles");
+            return;
+        }
+
         MySystem.MyDebug.Log("CurValue::" + currValue);
 
         _Bottles[currValue].gameObject.SetActive(true);
@@ -70,31 +92,7 @@ public class BottlesThrowFromLeft : MonoBehaviour {
             GameManager.Instance.PageScale_Sound.Play();
         }
 
-
-        if (currValue == _Bottles.Length - 1) {
-            Parent_Bottles.transform.position = FirstPlace;
-            MySystem.MyDebug.Log("myplace:: " + FirstPlace);
-            for (int i = 0; i < _Bottles.Length; i++) {
-                Destroy(_Bottles[i].gameObject.GetComponent<Rigidbody>());
-
-                _Bottles[i].transform.localPosition = new Vector3(0, 0, 0);
-                _Bottles[i].transform.localRotation = Quaternion.identity;
-                _Bottles[i].SetActive(false);
-
-                // Shows and re-enables the renderer and collider again for the next round.
-                _Bottles[i].GetComponent<MeshRenderer>().enabled = true;
-                _Bottles[i].GetComponent<Collider>().enabled = true;
-
-            }
-
-            currValue = 0;
-
-            MySystem.MyDebug.Log("loop of Bottles");
-        }
-        else {
-
-            currValue++;
-        }
+        currValue++;
 
     }
 

@@ -57,33 +57,7 @@ public class BottlesThrowFromRight : MonoBehaviour {
         }
 
 
-        MySystem.MyDebug.Log("CurValue::" + currValue);
-
-        _Bottles[currValue].gameObject.SetActive(true);
-
-        CurrentBottle = _Bottles[currValue].gameObject;
-
-        if (CurrentBottle.GetType() != typeof(Rigidbody)) {
-            CurrentBottle.AddComponent<Rigidbody>();
-        }
-
-        if (CurrentBottle != null) {
-            // Integer range: 780 to 849.
-            SideForce = Random.Range(780, 850);
-            
-            CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(transform.up * Thrust);
-            CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(-transform.right * SideForce);
-          
-            CurrentBottle.GetComponent<Rigidbody>().drag = 1.5f;
-
-            GameManager.Instance.PageScale_Sound.Play();
-
-          
-
-        }
-
-
-        if (currValue == _Bottles.Length - 1) {
+        if (currValue == _Bottles.Length) {
 
 
             // Restores the world position saved in Awake.
@@ -113,11 +87,35 @@ public class BottlesThrowFromRight : MonoBehaviour {
 
             MySystem.MyDebug.Log("Loop over Bottles");
 
+            return;
         }
-        else {
 
-            currValue++;
+        MySystem.MyDebug.Log("CurValue::" + currValue);
+
+        _Bottles[currValue].gameObject.SetActive(true);
+
+        CurrentBottle = _Bottles[currValue].gameObject;
+
+        if (CurrentBottle.GetType() != typeof(Rigidbody)) {
+            CurrentBottle.AddComponent<Rigidbody>();
         }
+
+        if (CurrentBottle != null) {
+            // Integer range: 780 to 849.
+            SideForce = Random.Range(780, 850);
+            
+            CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(transform.up * Thrust);
+            CurrentBottle.gameObject.GetComponent<Rigidbody>().AddRelativeForce(-transform.right * SideForce);
+          
+            CurrentBottle.GetComponent<Rigidbody>().drag = 1.5f;
+
+            GameManager.Instance.PageScale_Sound.Play();
+
+          
+
+        }
+
+        currValue++;
 
     }
 

@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.F) || Input.GetMouseButtonDown(1))
         {
-            genericShooter.Instance.fire();
+            Shoot_Now();
         }
     }
 

@@ -124,6 +124,8 @@ public class GunSelectionManger : MonoBehaviour
         im_SpeedFill.fillAmount = mf_Speedval[_CurrentGun - 1];
 
         CurrentGun = _CurrentGun;
+        Btn_Prev.GetComponent<Button>().interactable = _CurrentGun > 1;
+        Btn_Next.GetComponent<Button>().interactable = _CurrentGun < MyGuns.Length;
         Check_CurrentGun();
     }
 

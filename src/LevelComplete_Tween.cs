@@ -21,8 +21,8 @@ public class LevelComplete_Tween : MonoBehaviour {
     public UnityEngine.UI.Image[] Stars;
 
     /// <summary>
-    /// TotalReward is the amount added to coins in ShowScoreTween; DoubleRewardSuccess doubles it
-    /// before that method runs again.
+    /// TotalReward is added to coins in Check_Stars; DoubleRewardSuccess adds it once more and
+    /// shows it doubled.
     /// </summary>
     public int LevelReward,TimeReward, TotalReward;
 
@@ -86,6 +86,8 @@ public class LevelComplete_Tween : MonoBehaviour {
         // Refreshes the shown cash before the reward is added, so the old total shows until the
         // delayed update in ShowScoreTween.
         CashUpdateManager.Instance.UpdateCash();
+
+        CashUpdateManager.Instance.AddCoins(TotalReward);
 
 
         LevelScore_Text.text = string.Empty + LevelReward.ToString();
@@ -205,8 +207,8 @@ public class LevelComplete_Tween : MonoBehaviour {
 
 
     /// <summary>
-    /// Can run twice for one level, once after the stars and again after a doubled reward, and each
-    /// run adds TotalReward to the coins.
+    /// Can run twice for one level, once after the stars and again after a doubled reward; each run
+    /// shows the coins already added.
     /// </summary>
     void ShowScoreTween() {
 
@@ -237,10 +239,7 @@ public class LevelComplete_Tween : MonoBehaviour {
                                                                     "islocal", true,
                                                                     "easetype", iTween.EaseType.linear));
 
-        // The coins are added at once; the shown cash updates 1.25 s later so the tween can finish
-        // first.
-        CashUpdateManager.Instance.AddCoins(TotalReward);
-
+        // The shown cash updates 1.25 s later so the tween can finish first.
         CashUpdateManager.Instance.Invoke("UpdateCash", 1.25f);
     }
 
@@ -290,7 +289,8 @@ public class LevelComplete_Tween : MonoBehaviour {
         DoubleReward_Btn.GetComponent<UnityEngine.UI.Button>().interactable = false;
 
         MySystem.MyDebug.Log("watch vid double");
-        // ShowScoreTween will add this doubled amount on top of the amount it already added.
+        // The reward is paid once more, so the level pays twice its reward in all.
+        CashUpdateManager.Instance.AddCoins(TotalReward);
         TotalReward = TotalReward * 2;
 
         TotalScore_Text.text = string.Empty + TotalReward.ToString();

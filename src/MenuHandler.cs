@@ -199,15 +199,16 @@ public class MenuHandler : MonoBehaviour
                 {
                     Current_Page = PageMode.MENU;
                     Enable_UI_Page(0);
+                    _iPackIndex = 0;
                     MenuBlackBg.enabled = false;
                     PageScale_Sound.PlayDelayed(0.5f);
                 }
                 break;
             case "Btn_LSBack":
                 {
-                    // _iPackIndex is left unchanged here.
                     Current_Page = PageMode.UPGRADE;
                     Enable_UI_Page(5);
+                    _iPackIndex = 5;
                 }
                 break;
             case "Btn_PacksBack":
@@ -331,6 +332,7 @@ public class MenuHandler : MonoBehaviour
     public void DailyBonusSuccess()
     {
         DoubleReward_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
+        DailyBonus_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
         Current_Page = PageMode.MENU;
         Enable_UI_Page(0);
         MenuBlackBg.enabled = false;
@@ -343,6 +345,7 @@ public class MenuHandler : MonoBehaviour
     {
         WelcomeBonusSel_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
         DoubleReward_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
+        DailyBonus_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
         OnBtnClick("Btn_Back_To_Menu");
         _iPackIndex = 0;
     }
@@ -351,11 +354,13 @@ public class MenuHandler : MonoBehaviour
     {
         PlayerPrefs.SetString(StaticVariables.TotalUnlocked_Gun, "11111");
         GunSelectionManger.Instance.Btn_UnLockAll.SetActive(false);
+        GunSelectionManger.Instance.Check_CurrentGun();
     }
     public void LevelUnlocked_Success()
     {
         // 50 matches the limit checked in UnlockPopups_Method, so the level popup stops appearing.
         PlayerPrefs.SetInt(StaticVariables.prefs_Lvls, 50);
         LevelSelectionManager.Instance.Btn_UnLockAll.SetActive(false);
+        LevelSelectionManager.Instance.CheckLocksLevels();
     }
 }

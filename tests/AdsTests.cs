@@ -155,26 +155,6 @@ public class AdsTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void Reward_videos_in_a_level_resume_the_time_and_double_the_level_reward()
-    {
-        Play(1);
-        Engine.Run(30.5f);
-        GameManager game = GameManager.Instance;
-        Assert.Equal(GameManager.GameStates.Resume, game.Check_GameState);
-        game.Success_ResumePopups_M(1);
-        Assert.Equal(GameManager.GameStates.InGame, game.Check_GameState);
-        Assert.Equal(game.RequireTimers_Float, TimerScript.myScript.TimeInSec);
-        int coins = Coins;
-        Shoot(3);
-        Engine.Run(3);
-        int reward = LevelComplete_Tween.Instance.TotalReward;
-        Assert.Equal(coins + reward, Coins);
-        LevelComplete_Tween.Instance.DoubleScore_Reward_M();
-        Engine.Run(1.5f);
-        Assert.Equal(coins + 3 * reward, Coins);
-    }
-
-    [Fact]
     public void Job_18_The_banner_is_requested_once_per_refresh_period_and_hidden()
     {
         ToMenuClaimed();

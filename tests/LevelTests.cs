@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -80,23 +81,24 @@ public class LevelTests : GameTest
     [Fact]
     public void Job_09_level_complete_pays_saves_stars_unlocks_and_doubles_by_video()
     {
-        Play(1);
-        Shoot(3);
-        Engine.Run(3);
+        Play(45);
+        Shoot(11);
+        Engine.Run(0.5f);
         LevelComplete_Tween complete = Find<LevelComplete_Tween>();
         int total = int.Parse(complete.TotalScore_Text.text);
         Assert.True(Game.LevelComp_UI.activeSelf);
-        Assert.Equal(150 + TimerScript.myScript.Sec * 20, total);
+        Assert.Equal(550 + TimerScript.myScript.Sec * 20, total);
+        // Paid as the level completes, before the coins' tween, so a quick Next keeps it.
         Assert.Equal(500 + total, Coins);
-        Assert.Equal('3', PlayerPrefs.GetString(StaticVariables.LevelStarsNew)[0]);
-        Assert.Equal(2, PlayerPrefs.GetInt(StaticVariables.prefs_Lvls));
-        Assert.Contains("achievement achievement_1 at 100", Output);
+        Engine.Run(3);
+        Assert.Equal(500 + total, Coins);
+        Assert.Equal('3', PlayerPrefs.GetString(StaticVariables.LevelStarsNew)[44]);
+        Assert.Equal(46, PlayerPrefs.GetInt(StaticVariables.prefs_Lvls));
 
         complete.DoubleScore_Reward_M();
         Engine.Run(2);
         Assert.Equal((2 * total).ToString(), complete.TotalScore_Text.text);
-        // The doubled total is paid on top of the first payment (src says so in ShowScoreTween).
-        Assert.Equal(500 + total + 2 * total, Coins);
+        Assert.Equal(500 + 2 * total, Coins);
     }
 
     [Fact]
@@ -128,7 +130,9 @@ public class LevelTests : GameTest
         GameManager game = Game;
         game.PuaseCome_M();
         float left = TimerScript.myScript.TimeInSec;
+        Engine.PressKey(KeyCode.F);
         Engine.Run(1);
+        Assert.Equal(6, genericShooter.Instance.currentammo);
         Assert.True(game.Pause_UI.activeSelf && !game.Controls_UI.activeSelf);
         Assert.Equal(left, TimerScript.myScript.TimeInSec);
         game.PuaseGo_M();
@@ -174,22 +178,15 @@ public class LevelTests : GameTest
     [Fact]
     public void Stars_need_half_the_time_left_never_drop_and_the_reward_counts_whole_seconds()
     {
+        PlayerPrefs.SetString(StaticVariables.TotalUnlocked_Gun, "10101");
         Play(20);
         Assert.Equal('2', FinishLevel20(19.4f, 18));
         Retry();
         Assert.Equal('3', FinishLevel20(19.6f, 19));
         Retry();
         Assert.Equal('3', FinishLevel20(19.4f, 18));
-    }
-
-    [Fact]
-    public void Completing_level_45_saves_its_stars()
-    {
-        Play(45);
-        Shoot(11);
-        Engine.Run(3);
-        Assert.True(Game.LevelComp_UI.activeSelf);
-        Assert.Equal('3', PlayerPrefs.GetString(StaticVariables.LevelStarsNew)[44]);
-        Assert.Equal(46, PlayerPrefs.GetInt(StaticVariables.prefs_Lvls));
+        // 20 levels beaten earn achievements 0, 1, 3 and 5; the 3rd and 5th gun 2 and 6; each reported once.
+        string[] reported = Output.Split('\n').Where(l => l.StartsWith("Play Games: achievement ")).Select(l => l.Split(' ')[3]).ToArray();
+        Assert.Equal(new[] { 1, 2, 4, 6, 3, 7 }.Select(n => "achievement_" + n), reported);
     }
 }

@@ -38,8 +38,17 @@ public class MenuTests : GameTest
         Assert.Equal("PacksPage", ShownPages());
         Click("Btn_PacksBack");
         Assert.Equal("SettingsPage", ShownPages());
-
+        Click("Btn_Back_To_Menu");
+        Click("Btn_Packs");
+        Click("Btn_PacksBack");
+        Assert.Equal("MenuPage", ShownPages());
+        Click("Btn_Play");
         Click("Btn_LevelSelect");
+        Click("Btn_LSBack");
+        Click("Btn_Packs");
+        Click("Btn_PacksBack");
+        Assert.Equal("GunSelectPage", ShownPages());
+
         Click("Btn_LevelSelect");
         Assert.Equal("LevelSelectPage", ShownPages());
         Assert.False(Menu.UnlockLevels_UI.activeSelf);
@@ -90,7 +99,7 @@ public class MenuTests : GameTest
         Menu.Claim_DoubleBonus();
         Engine.Run(1);
         Assert.Equal(200, Coins);
-        Assert.False(Menu.DoubleReward_UI.activeSelf);
+        Assert.False(Menu.DoubleReward_UI.activeSelf || Menu.DailyBonus_UI.activeSelf);
         Assert.Equal("MenuPage", ShownPages());
     }
 
@@ -125,6 +134,16 @@ public class MenuTests : GameTest
         guns.GunSelected();
         Assert.Equal(2, PlayerPrefs.GetInt(StaticVariables.SelGun));
         Assert.Equal(2, StaticVariables.my_gunSelected);
+
+        // Browsed to the last gun and back through the menu, Play shows the last owned gun (3) with both arrows open.
+        guns.Next_Pressed();
+        guns.Next_Pressed();
+        guns.Next_Pressed();
+        Assert.False(guns.Btn_Next.GetComponent<UnityEngine.UI.Button>().interactable);
+        Click("Btn_Back_To_Menu");
+        Click("Btn_Play");
+        Assert.True(guns.MyGuns[2].activeSelf);
+        Assert.True(guns.Btn_Next.GetComponent<UnityEngine.UI.Button>().interactable && guns.Btn_Prev.GetComponent<UnityEngine.UI.Button>().interactable);
     }
 
     [Fact]
@@ -186,6 +205,10 @@ public class MenuTests : GameTest
         VisitMenu(Day(1), 6);
         Assert.Equal(0, DailyBonusPage.OuterIndex);
         Assert.True(Menu.DailyBonus_UI.activeSelf);
+        Menu.BonusPopups_CloseBtn();
+        Engine.Run(1);
+        Assert.False(Menu.DailyBonus_UI.activeSelf);
+        Assert.Equal("MenuPage", ShownPages());
     }
 
     [Fact]

@@ -37,11 +37,12 @@ public class SceneTests : GameTest
     }
 
     [Fact]
-    public void Job_12_Throwers_throw_their_bottles_one_at_a_time_on_their_timers_and_reset_after_the_last()
+    public void Job_12_Throwers_throw_their_bottles_one_at_a_time_onto_the_line_of_fire_and_reset_after_the_last()
     {
         foreach (var (level, every) in new[] { (2, 4f), (3, 4f), (4, 4f), (5, 3f), (6, 2.5f) })
         {
             Level(level);
+            GameManager game = Find<GameManager>();
             Transform parent = Named("Parent_Bottles");
             GameObject[] bottles = parent.Cast<Transform>().Select(t => t.gameObject).ToArray();
             Vector3 start = parent.position;
@@ -52,18 +53,26 @@ public class SceneTests : GameTest
                 Engine.Frame();
                 int flying = bottles.Count(b => b.GetComponent<Rigidbody>() != null);
                 if (flying == throws.Count) continue;
+                // The next bottle in line, and only it, is thrown; half a second later it is on the line of fire.
                 throws.Add(Time.time);
+                GameObject thrown = bottles[throws.Count - 1];
+                Assert.Equal(throws.Count, flying);
+                Engine.Run(0.5f);
                 if (throws.Count < bottles.Length)
                 {
-                    // The next bottle in line, and only it, is thrown; the set is pushed aside before the reset.
-                    Assert.Equal(throws.Count, flying);
-                    Assert.True(bottles[throws.Count - 1].activeSelf);
-                    parent.localPosition = new Vector3(1, 2, 3);
+                    game.Shoot_Now();
+                    Assert.False(thrown.activeSelf, "level " + level + ": bottle " + throws.Count + " missed at " + thrown.transform.position);
+                    Assert.Equal(throws.Count, game.ShotBottlesCount);
+                    continue;
                 }
+                // The last bottle flies like the others; the set is pushed aside before the reset.
+                Assert.True(thrown.activeSelf && thrown.transform.localPosition.magnitude > 1);
+                parent.localPosition = new Vector3(1, 2, 3);
             }
             Assert.Equal(bottles.Length, throws.Count);
             Assert.All(throws.Skip(1).Zip(throws, (b, a) => b - a), gap => Assert.InRange(gap, every - 0.05f, every + 0.05f));
-            // After the last throw every bottle is hidden at its place and the set is back where it stood in the world.
+            // On the next tick every bottle is hidden at its place and the set is back where it stood in the world.
+            Engine.Run(every);
             Assert.All(bottles, b => Assert.True(!b.activeSelf && b.GetComponent<Rigidbody>() == null && b.transform.localPosition.magnitude < 1e-4f));
             Assert.True((parent.position - start).magnitude < 1e-3f, "level " + level + ": set at " + parent.position + ", not " + start);
         }

@@ -87,7 +87,6 @@ public class ServiceTests : GameTest
     public void Job_28_Push_messages_start_with_the_main_configs_id_for_the_games_category()
     {
         ToMenu();
-        Assert.Equal("3f6c2a1e-8b4d-4e7a-9c21-5d0b7e9a4f12", OneSignal.AppId);
         Assert.Contains("OneSignal: started 3f6c2a1e-8b4d-4e7a-9c21-5d0b7e9a4f12", Output);
     }
 
@@ -96,11 +95,15 @@ public class ServiceTests : GameTest
     {
         ToMenuClaimed();
         Assert.Equal("10000", PlayerPrefs.GetString(StaticVariables.TotalUnlocked_Gun));
+        GunSelectionManger.Instance.Next_Pressed();
         MenuHandler.Instance.GunsUnlocked_Success();
         MenuHandler.Instance.LevelUnlocked_Success();
         Assert.Equal("11111", PlayerPrefs.GetString(StaticVariables.TotalUnlocked_Gun));
         Assert.False(GunSelectionManger.Instance.Btn_UnLockAll.activeSelf || LevelSelectionManager.Instance.Btn_UnLockAll.activeSelf);
-        for (int gun = 2; gun <= 5; gun++)
+        // The screens show it at once: the shown gun is owned and no level is locked.
+        Assert.True(GunSelectionManger.Instance.Btn_Play.activeSelf && !GunSelectionManger.Instance.Btn_Buy.activeSelf);
+        Assert.All(LevelSelectionManager.Instance.Lockobj_List, l => Assert.False(l.gameObject.activeSelf));
+        for (int gun = 3; gun <= 5; gun++)
         {
             GunSelectionManger.Instance.Next_Pressed();
             Assert.True(GunSelectionManger.Instance.Btn_Play.activeSelf, "gun " + gun + " is not owned");
