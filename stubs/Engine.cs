@@ -26,7 +26,7 @@ namespace UnityEngine
         class Routine
         {
             public MonoBehaviour owner;
-            public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+            public IEnumerator enumerator;
             public object waitingOn;
             public float waitUntil;
             public Coroutine handle = new Coroutine();
@@ -72,8 +72,6 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => Input.Press(key);
 
-        public static void PressMouse(int button) => Input.PressMouse(button);
-
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / Step);
@@ -107,8 +105,7 @@ namespace UnityEngine
                 if (!script.destroyed && script.awoken && !script.started && script.enabled && script.gameObject.activeInHierarchy)
                 {
                     script.started = true;
-                    object result = Send(script, "Start", null, false);
-                    if (result is IEnumerator routine) StartRoutine(script, routine);
+                    Send(script, "Start", null, false);
                 }
             }
             foreach (MonoBehaviour script in scripts)
@@ -237,9 +234,7 @@ namespace UnityEngine
             invokes.Add(new Scheduled { target = target, method = method, due = Time.time + time, repeat = repeat });
 
         internal static void CancelInvokes(MonoBehaviour target, string method) =>
-            invokes.RemoveAll(s => s.target == target && (method == null || s.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour target, string method) => invokes.Any(s => s.target == target && s.method == method);
+            invokes.RemoveAll(s => s.target == target && s.method == method);
 
         // Invokes follow the game's scaled time, so nothing is invoked while the time scale is 0.
         static void RunInvokes()
@@ -260,53 +255,34 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator enumerator)
         {
-            Routine routine = new Routine { owner = owner };
+            Routine routine = new Routine { owner = owner, enumerator = enumerator };
             if (enumerator == null)
             {
                 routine.handle.done = true;
                 return routine.handle;
             }
-            routine.stack.Push(enumerator);
             Advance(routine);
             if (!routine.handle.done) routines.Add(routine);
             return routine.handle;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner)
-        {
-            foreach (Routine r in routines.Where(r => r.owner == owner)) r.handle.done = true;
-            routines.RemoveAll(r => r.owner == owner);
-        }
-
         // Runs a coroutine up to its next yield and notes what it waits on.
         static void Advance(Routine routine)
         {
-            while (routine.stack.Count > 0)
+            bool more;
+            try
             {
-                IEnumerator top = routine.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Report(e);
-                    routine.stack.Clear();
-                    break;
-                }
-                if (!more)
-                {
-                    routine.stack.Pop();
-                    continue;
-                }
-                if (top.Current is IEnumerator nested)
-                {
-                    routine.stack.Push(nested);
-                    continue;
-                }
-                routine.waitingOn = top.Current;
-                if (top.Current is WaitForSeconds wait) routine.waitUntil = Time.time + wait.seconds;
+                more = routine.enumerator.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Report(e);
+                more = false;
+            }
+            if (more)
+            {
+                routine.waitingOn = routine.enumerator.Current;
+                if (routine.enumerator.Current is WaitForSeconds wait) routine.waitUntil = Time.time + wait.seconds;
                 return;
             }
             routine.handle.done = true;
@@ -323,8 +299,6 @@ namespace UnityEngine
                 case WWW www:
                     www.WaitUntilDone();
                     return true;
-                case Coroutine coroutine:
-                    return coroutine.done;
                 default:
                     return true;
             }

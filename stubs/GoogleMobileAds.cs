@@ -18,9 +18,7 @@ namespace GoogleMobileAds.Api
 
     public enum Gender
     {
-        Unknown,
-        Male,
-        Female
+        Male
     }
 
     public class AdRequest
@@ -63,13 +61,7 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
-        Bottom,
-        TopLeft,
-        TopRight,
-        BottomLeft,
-        BottomRight,
-        Center
+        Bottom
     }
 
     public class AdFailedToLoadEventArgs : EventArgs

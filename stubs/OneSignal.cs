@@ -1,10 +1,8 @@
-// Stand-in for the OneSignal push-notification SDK: starting it only prints and remembers the app id.
+// Stand-in for the OneSignal push-notification SDK: starting it only prints the app id.
 using System;
 
 public static class OneSignal
 {
-    public static string AppId { get; private set; }
-
     public static Builder StartInit(string appId)
     {
         Console.WriteLine("OneSignal: init " + appId);
@@ -22,7 +20,6 @@ public static class OneSignal
 
         public void EndInit()
         {
-            AppId = appId;
             Console.WriteLine("OneSignal: started " + appId);
         }
     }

@@ -19,7 +19,6 @@ namespace UnityEngine
         {
             { "com.unity3d.player.UnityPlayer.currentActivity", new AndroidJavaObject("android.app.Activity") },
             { "android.widget.Toast.LENGTH_SHORT", 0 },
-            { "android.widget.Toast.LENGTH_LONG", 1 },
             { "android.content.Intent.ACTION_SEND", "android.intent.action.SEND" },
             { "android.content.Intent.EXTRA_SUBJECT", "android.intent.extra.SUBJECT" },
             { "android.content.Intent.EXTRA_TEXT", "android.intent.extra.TEXT" },
@@ -35,9 +34,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Answer(methodName, args);
         public T Call<T>(string methodName, params object[] args) => (T)Answer(methodName, args);
-        public void CallStatic(string methodName, params object[] args) => Answer(methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => (T)Answer(methodName, args);
-        public T Get<T>(string fieldName) => GetStatic<T>(fieldName);
 
         public T GetStatic<T>(string fieldName)
         {
@@ -51,8 +48,6 @@ namespace UnityEngine
             {
                 case "android.app.Activity.getPackageManager":
                     return new AndroidJavaObject("android.content.pm.PackageManager");
-                case "android.app.Activity.getPackageName":
-                    return Application.identifier;
                 case "android.app.Activity.runOnUiThread":
                     ((AndroidJavaRunnable)args[0])();
                     return null;

@@ -1,14 +1,8 @@
 // Stand-in for the game engine's cameras, lights, sound and textures, and its UI components (text, image,
 // button, scrollbar). They hold their values for the scripts; no sound plays and no pixel is drawn.
-using System.Linq;
-
 namespace UnityEngine
 {
-    public class Camera : Behaviour
-    {
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault();
-        public float fieldOfView { get; set; } = 60;
-    }
+    public class Camera : Behaviour { }
 
     public class Light : Behaviour
     {
@@ -17,16 +11,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public float volume { get; set; } = 1;
-        public bool mute { get; set; }
-
-        public void Play() => isPlaying = true;
-        public void PlayDelayed(float delay) => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void PlayDelayed(float delay) { }
+        public void Stop() { }
     }
 
-    public enum TextureFormat { RGB24, RGBA32, ARGB32 }
+    public enum TextureFormat { RGB24, RGBA32 }
 
     public class Texture2D : Object
     {
@@ -49,10 +39,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name };
     }
 }
 
@@ -69,7 +56,6 @@ namespace UnityEngine.UI
 
         public Sprite sprite { get; set; }
         public bool preserveAspect { get; set; }
-        public Color color { get; set; } = Color.white;
 
         public float fillAmount
         {

@@ -51,10 +51,6 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
 
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).Cast<T>().ToArray();
-
-        public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, original.transform.rotation);
-
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject copy = Engine.Copy(original);
@@ -62,14 +58,6 @@ namespace UnityEngine
             copy.transform.rotation = rotation;
             Engine.Wake(copy);
             return copy;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go) return (T)(Object)Instantiate(go);
-            Component component = (Component)(Object)original;
-            GameObject copy = Instantiate(component.gameObject);
-            return (T)(Object)copy.components[component.gameObject.components.IndexOf(component)];
         }
     }
 
@@ -80,8 +68,6 @@ namespace UnityEngine
         internal bool kept;
         internal bool isPrefab;
         internal int scene;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -109,21 +95,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>()
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform child in transform.children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -158,16 +130,7 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string value) => gameObject.CompareTag(value);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
         // Called on a copy made by Instantiate, so that it can stop sharing what must be its own.
         internal virtual void OnCopied() { }
@@ -184,17 +147,11 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 
-        public void CancelInvoke() => Engine.CancelInvokes(this, null);
-
         public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName) => Engine.StartRoutine(this, (IEnumerator)Engine.Send(this, methodName, null, false));
-
-        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 
     public class Transform : Component, IEnumerable
@@ -216,8 +173,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-
-        public void SetParent(Transform newParent) => SetParent(newParent, true);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -279,8 +234,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
             return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
         }
-
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
     }
 
     public class YieldInstruction { }

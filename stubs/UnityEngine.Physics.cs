@@ -28,12 +28,6 @@ namespace UnityEngine
             set { own = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
-
         internal override void OnCopied()
         {
             if (own != null) own = new Material(own);
@@ -42,20 +36,17 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    // A box around its object: size and center in the object's own units, scaled by its world scale.
+    // A box around its object: a unit cube in the object's own units, scaled by its world scale.
     public class Collider : Behaviour
     {
-        public Vector3 center { get; set; } = Vector3.zero;
-        public Vector3 size { get; set; } = Vector3.one;
-
-        internal Vector3 Min => transform.TransformPoint(center) - HalfExtents;
-        internal Vector3 Max => transform.TransformPoint(center) + HalfExtents;
+        internal Vector3 Min => transform.position - HalfExtents;
+        internal Vector3 Max => transform.position + HalfExtents;
 
         Vector3 HalfExtents
         {
             get
             {
-                Vector3 s = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+                Vector3 s = transform.lossyScale * 0.5f;
                 return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
             }
         }
@@ -64,18 +55,13 @@ namespace UnityEngine
             Min.x <= other.Max.x && Max.x >= other.Min.x && Min.y <= other.Max.y && Max.y >= other.Min.y && Min.z <= other.Max.z && Max.z >= other.Min.z;
     }
 
-    public class BoxCollider : Collider { }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1;
         public float drag { get; set; }
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
 
-        // A force acts for one physics step of 0.02 s.
-        public void AddForce(Vector3 force) => velocity += force / mass * Engine.Step;
+        // A force acts on a mass of 1 for one physics step of 0.02 s.
+        public void AddForce(Vector3 force) => velocity += force * Engine.Step;
 
         public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
 
@@ -96,34 +82,18 @@ namespace UnityEngine
         public Transform transform => collider.transform;
     }
 
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction.normalized;
-        }
-    }
-
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Transform transform => collider == null ? null : collider.transform;
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
     {
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         static List<Collider> Colliders() => Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToList();
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
 
         // Finds the nearest enabled collider of an active object on the ray.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
@@ -137,7 +107,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= best)
                 {
                     best = t.Value;
-                    hitInfo = new RaycastHit { collider = c, distance = t.Value, point = origin + direction * t.Value };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
@@ -165,10 +135,10 @@ namespace UnityEngine
         // Moves each body of an active object, then tells both scripts' objects of each new touch.
         internal static void Simulate(float dt)
         {
-            List<Rigidbody> bodies = Engine.FindAll(typeof(Rigidbody)).Cast<Rigidbody>().Where(b => !b.isKinematic).ToList();
+            List<Rigidbody> bodies = Engine.FindAll(typeof(Rigidbody)).Cast<Rigidbody>().ToList();
             foreach (Rigidbody body in bodies)
             {
-                if (body.useGravity) body.velocity += gravity * dt;
+                body.velocity += gravity * dt;
                 body.velocity *= 1f / (1f + body.drag * dt);
                 body.transform.position += body.velocity * dt;
             }
@@ -199,7 +169,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             touching.Clear();
-            gravity = new Vector3(0, -9.81f, 0);
         }
     }
 }

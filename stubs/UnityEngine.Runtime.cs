@@ -14,35 +14,22 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
 
         internal static void Advance(float step)
         {
-            unscaledDeltaTime = step;
-            unscaledTime += step;
             deltaTime = step * timeScale;
             time += deltaTime;
-            frameCount++;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
-            frameCount = 0;
+            time = deltaTime = 0;
             timeScale = 1;
         }
     }
 
-    public enum KeyCode
-    {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2
-    }
+    public enum KeyCode { F, Mouse0, Mouse1 }
 
     // A key or button pressed by the host is down for exactly one frame.
     public static class Input
@@ -53,7 +40,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
 
         internal static void Press(KeyCode key) => pressed.Add(key);
-        internal static void PressMouse(int button) => pressed.Add(KeyCode.Mouse0 + button);
 
         internal static void BeginFrame()
         {
@@ -81,7 +67,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -102,35 +87,26 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max) { }
-    }
-
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
 
         // For the host: the saved keys in order, and a value as text.
         public static IEnumerable<string> AllKeys() => values.Keys.OrderBy(k => k, StringComparer.Ordinal).ToList();
         public static string Describe(string key) => values.TryGetValue(key, out object v) ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : string.Empty;
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXPlayer, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { WindowsEditor, OSXPlayer, IPhonePlayer, Android }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     // The player settings (identifier, version, product name) are the host's to set.
     public static class Application
@@ -159,10 +135,7 @@ namespace UnityEngine
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 
         public static int loadedLevel => Engine.ActiveSceneIndex;
-        public static string loadedLevelName => Engine.ActiveSceneName;
         public static void LoadLevel(int index) => Engine.RequestLoad(index, null);
-        public static void LoadLevel(string name) => Engine.RequestLoad(Engine.SceneIndex(name), null);
-        public static AsyncOperation LoadLevelAsync(int index) => SceneManagement.SceneManager.LoadSceneAsync(index);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
 
         internal static void Reset()
@@ -177,7 +150,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
-        public byte[] bytes { get; internal set; }
     }
 
     // Reads a bundled resource from the Resources folder beside the program.
@@ -190,7 +162,7 @@ namespace UnityEngine
             string file = Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path));
             if (file == null) return null;
             byte[] bytes = File.ReadAllBytes(file);
-            return new TextAsset { name = Path.GetFileName(path), bytes = bytes, text = WWW.Decode(bytes) };
+            return new TextAsset { name = Path.GetFileName(path), text = WWW.Decode(bytes) };
         }
     }
 
@@ -202,12 +174,9 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             fetch = Task.Run(() => Fetch(url));
         }
 
-        public string url { get; }
-        public bool isDone => fetch.IsCompleted;
         public byte[] bytes => fetch.IsCompletedSuccessfully ? fetch.Result : new byte[0];
         public string text => Decode(bytes);
         public string error => !fetch.IsCompleted ? null : fetch.IsCompletedSuccessfully ? null : fetch.Exception.InnerException.Message;
@@ -237,17 +206,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public int buildIndex;
-    }
-
     // A scene loads at the end of the frame; the async form first reports progress for a few frames.
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.RequestLoad(Engine.SceneIndex(sceneName), null);
-        public static void LoadScene(int sceneBuildIndex) => Engine.RequestLoad(sceneBuildIndex, null);
         public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Engine.SceneIndex(sceneName));
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
@@ -256,7 +218,5 @@ namespace UnityEngine.SceneManagement
             Engine.RequestLoad(sceneBuildIndex, operation);
             return operation;
         }
-
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveSceneName, buildIndex = Engine.ActiveSceneIndex };
     }
 }

@@ -87,7 +87,6 @@ public class ServiceTests : GameTest
     public void Job_28_Push_messages_start_with_the_main_configs_id_for_the_games_category()
     {
         ToMenu();
-        Assert.Equal("3f6c2a1e-8b4d-4e7a-9c21-5d0b7e9a4f12", OneSignal.AppId);
         Assert.Contains("OneSignal: started 3f6c2a1e-8b4d-4e7a-9c21-5d0b7e9a4f12", Output);
     }
 
