@@ -16,8 +16,6 @@ public class AdsInit_IronSource : MonoBehaviour
 
     void Start()
     {
-        IronSourceEvents.onInterstitialAdReadyEvent += InterstitialAdReadyEvent;
-        IronSourceEvents.onInterstitialAdClosedEvent += InterstitialAdClosedEvent;
         IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
         IronSource.Agent.init(MyAdsManager.myScript.ID_IronSource);
         MyDebug.Log("IRON SOURCE : Initialized : " + MyAdsManager.myScript.ID_IronSource);
@@ -69,19 +67,9 @@ public class AdsInit_IronSource : MonoBehaviour
         return false;
     }
 
-    void InterstitialAdReadyEvent()
-    {
-        MyDebug.Log("IRON SOURCE : Interstitial Ready");
-    }
-
-    void InterstitialAdClosedEvent()
-    {
-        MyDebug.Log("IRON SOURCE : Interstitial Closed");
-    }
-
     void RewardedVideoAdRewardedEvent(IronSourcePlacement _placement)
     {
-        MyDebug.Log("IRON SOURCE : Rewarded : " + _placement.getRewardName() + " " + _placement.getRewardAmount());
+        MyDebug.Log("IRON SOURCE : Rewarded");
         MyAdsManager.myScript.RewardVideoSuccess();
     }
 }

@@ -34,7 +34,7 @@ public class AdsInit_UnityVideo : MonoBehaviour
         if (MyAdsManager.IsUnitySkippableCanShow && IsNormalVideoReady())
         {
             MyAdsManager.IsUnitySkippableCanShow = false;
-            Advertisement.Show(NormalVideoPlacement, new ShowOptions { resultCallback = HandleNormalVideoResult });
+            Advertisement.Show(NormalVideoPlacement);
             MyAdsManager.myScript.Unity_CheckAdDelayShowSkippable();
             return true;
         }
@@ -56,11 +56,6 @@ public class AdsInit_UnityVideo : MonoBehaviour
         }
         MyDebug.Log("UNITY ADS : Reward Video Not Available");
         return false;
-    }
-
-    void HandleNormalVideoResult(ShowResult _result)
-    {
-        MyDebug.Log("UNITY ADS : Skippable Video : " + _result);
     }
 
     void HandleRewardVideoResult(ShowResult _result)

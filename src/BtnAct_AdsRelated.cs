@@ -14,24 +14,7 @@ public class BtnAct_AdsRelated : MonoBehaviour
 
     public void BtnAct_CallRewardVideo(int _type)
     {
-        switch (_type)
-        {
-            case 0:
-                MyAdsManager.myScript.RewardVideoType = MyAdsManager.RewardVideoTypes.FreeCoins;
-                break;
-            case 1:
-                MyAdsManager.myScript.RewardVideoType = MyAdsManager.RewardVideoTypes.Upgrade;
-                break;
-            case 2:
-                MyAdsManager.myScript.RewardVideoType = MyAdsManager.RewardVideoTypes.GameResume;
-                break;
-            case 3:
-                MyAdsManager.myScript.RewardVideoType = MyAdsManager.RewardVideoTypes.DoubleReward;
-                break;
-            case 4:
-                MyAdsManager.myScript.RewardVideoType = MyAdsManager.RewardVideoTypes.DailyBonusDouble;
-                break;
-        }
+        MyAdsManager.myScript.RewardVideoType = (MyAdsManager.RewardVideoTypes)(_type + 1);
         MyAdsManager.myScript.ShowRewardVideo();
     }
 }

@@ -7,7 +7,6 @@ public class genericShooter : MonoBehaviour
 {
     public static genericShooter Instance;
     public int currentammo;
-    public float Range = 1000f;
 
     void Awake()
     {
@@ -31,7 +30,7 @@ public class genericShooter : MonoBehaviour
         GameManager.Instance.BulletsShow_Text.text = "" + currentammo;
 
         RaycastHit hit;
-        if (Physics.Raycast(transform.position, transform.forward, out hit, Range))
+        if (Physics.Raycast(transform.position, transform.forward, out hit))
         {
             GameObject _bottle = hit.collider.gameObject;
             if (_bottle.CompareTag("Bottle") || _bottle.CompareTag("BottleRigid"))

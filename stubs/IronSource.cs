@@ -34,7 +34,6 @@ public class IronSource
     {
         interstitialReady = true;
         Console.WriteLine("ironSource: interstitial loaded");
-        IronSourceEvents.RaiseInterstitialAdReady();
     }
 
     public bool isInterstitialReady()
@@ -50,7 +49,6 @@ public class IronSource
         }
         interstitialReady = false;
         Console.WriteLine("ironSource: interstitial shown");
-        IronSourceEvents.RaiseInterstitialAdClosed();
     }
 
     public bool isRewardedVideoAvailable()
@@ -65,39 +63,17 @@ public class IronSource
             return;
         }
         Console.WriteLine("ironSource: rewarded video shown");
-        IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement("reward", 1));
+        IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement());
     }
 }
 
 public static class IronSourceEvents
 {
-    public static event Action onInterstitialAdReadyEvent;
-    public static event Action onInterstitialAdClosedEvent;
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
 
-    internal static void RaiseInterstitialAdReady() => onInterstitialAdReadyEvent?.Invoke();
-    internal static void RaiseInterstitialAdClosed() => onInterstitialAdClosedEvent?.Invoke();
     internal static void RaiseRewardedVideoAdRewarded(IronSourcePlacement placement) => onRewardedVideoAdRewardedEvent?.Invoke(placement);
 }
 
 public class IronSourcePlacement
 {
-    private readonly string rewardName;
-    private readonly int rewardAmount;
-
-    public IronSourcePlacement(string rewardName, int rewardAmount)
-    {
-        this.rewardName = rewardName;
-        this.rewardAmount = rewardAmount;
-    }
-
-    public string getRewardName()
-    {
-        return rewardName;
-    }
-
-    public int getRewardAmount()
-    {
-        return rewardAmount;
-    }
 }

@@ -30,7 +30,7 @@ namespace UnityEngine.Advertisements
             return isInitialized;
         }
 
-        public static void Show(string placementId, ShowOptions options)
+        public static void Show(string placementId, ShowOptions options = null)
         {
             ShowResult result = isInitialized ? ShowResult.Finished : ShowResult.Failed;
             Console.WriteLine("Unity Ads: show " + placementId + " -> " + result);

@@ -96,11 +96,11 @@ namespace UnityEngine
         static List<Collider> Colliders() => Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToList();
 
         // Finds the nearest enabled collider of an active object on the ray.
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             hitInfo = new RaycastHit();
             direction = direction.normalized;
-            float best = maxDistance;
+            float best = float.MaxValue;
             foreach (Collider c in Colliders())
             {
                 float? t = Enter(origin, direction, c.Min, c.Max);
