@@ -38,6 +38,11 @@ public class MenuAdHandler : MonoBehaviour {
             Img_MenuAd.sprite = Sprite.Create(MenuAdTexture, new Rect(0, 0, MenuAdTexture.width, MenuAdTexture.height), Vector2.zero);
             Img_MenuAd.preserveAspect = true;
         }
+        else
+        {
+            // Offline the cached ad is not shown, and the start goes on to the menu.
+            MyAdsReadXML.myScript.LoadNextScene();
+        }
     }
     public void OpenMenuAdGame()
     {

@@ -789,8 +789,10 @@ public class MyAdsManager : MonoBehaviour {
         }
         else
         {
-            // Hiding destroys the view but leaves the refresh Invoke pending. With auto refresh
-            // on, that scheduled call requests a new banner.
+            // Hiding destroys the view and drops the pending refresh, so the banner stays hidden
+            // until it is asked for again, which requests it at once.
+            CancelInvoke("CheckBannerRefreshRate");
+            IsBannerCanShow = true;
             if (GoogleMobileAdsDemoScript.myScript.bannerView != null)
             {
                 GoogleMobileAdsDemoScript.myScript.bannerView.Destroy();
@@ -1043,8 +1045,8 @@ public class MyAdsManager : MonoBehaviour {
     public void CheckFor_Rate(int _levelnum, float _delay = 0)
     {
         // Once the player has rated, the key exists and this prompt never appears again. The
-        // stored value itself is never read.
-        if (PlayerPrefs.HasKey(MyAdsGamePrefs.IsRate))
+        // stored value itself is never read. Nothing is asked while the config turns the popup off.
+        if (PlayerPrefs.HasKey(MyAdsGamePrefs.IsRate) || !MyAdsReadXML.myScript.IsNeedRatePopUp)
         {
             return;
         }
@@ -1068,10 +1070,14 @@ public class MyAdsManager : MonoBehaviour {
     public void Rate_Success()
     {
         Call_RateGame();
+        // The reward is for the first rate only.
+        if (PlayerPrefs.HasKey(MyAdsGamePrefs.IsRate))
+        {
+            return;
+        }
         PlayerPrefs.SetString(MyAdsGamePrefs.IsRate, "Yes");
         // Coins are added two seconds after the store page is opened.
         Invoke("AddRateCoinsWithDelay", 2);
-        FabricEvents(TrackingEvents.Click_Rate);
     }
     void AddRateCoinsWithDelay()
     {
@@ -1084,7 +1090,7 @@ public class MyAdsManager : MonoBehaviour {
     }
     public void CheckFor_Share(int _levelnum, float _delay = 0)
     {
-        if (PlayerPrefs.HasKey(MyAdsGamePrefs.IsShare))
+        if (PlayerPrefs.HasKey(MyAdsGamePrefs.IsShare) || !MyAdsReadXML.myScript.IsNeedSharePopUp)
         {
             return;
         }
@@ -1106,9 +1112,14 @@ public class MyAdsManager : MonoBehaviour {
     public void Share_Success()
     {
         Call_NativeShareGame();
+        FabricEvents(TrackingEvents.Click_Share);
+        // The reward is for the first share only.
+        if (PlayerPrefs.HasKey(MyAdsGamePrefs.IsShare))
+        {
+            return;
+        }
         PlayerPrefs.SetString(MyAdsGamePrefs.IsShare, "Yes");
         Invoke("AddShareCoinsWithDelay", 2);
-        FabricEvents(TrackingEvents.Click_Share);
     }
     void AddShareCoinsWithDelay()
     {
@@ -1265,11 +1276,15 @@ public class MyAdsManager : MonoBehaviour {
     int _tempint;
     /// <summary>
     /// Matches codes case-insensitively only if the configured codes are lower case, since just the
-    /// input is lowered. Each code can be redeemed once per device, with a key made from the typed
-    /// text.
+    /// input is lowered. Each code can be redeemed once per device, with a key made from the
+    /// configured code. Nothing is paid while the config turns promo codes off.
     /// </summary>
     public void CheckFor_PromoCode(string _promocode)
     {
+        if (!MyAdsReadXML.myScript.Is_PromoCode)
+        {
+            return;
+        }
         _tempint = 0;
         for (int i = 0; i < MyAdsReadXML.myScript.Promocodes.Length; i++)
         {
@@ -1279,10 +1294,10 @@ public class MyAdsManager : MonoBehaviour {
             if (_promocode.ToLower() == MyAdsReadXML.myScript.Promocodes[i])
             {
 
-                if (!PlayerPrefs.HasKey("PROMOCODE" + _promocode))
+                if (!PlayerPrefs.HasKey("PROMOCODE" + MyAdsReadXML.myScript.Promocodes[i]))
                 {
                     MyDebug.Log("Promo Success : " + _promocode + " Reward : " + MyAdsReadXML.myScript.PromoRewards[i]);
-                    PlayerPrefs.SetString("PROMOCODE" + _promocode, "PROMOCODE" + _promocode + "SUCCESS");
+                    PlayerPrefs.SetString("PROMOCODE" + MyAdsReadXML.myScript.Promocodes[i], "PROMOCODE" + MyAdsReadXML.myScript.Promocodes[i] + "SUCCESS");
                     // int.Parse throws if the configured reward for this code is not an integer
                     // string.
                     Set_Coins(int.Parse(MyAdsReadXML.myScript.PromoRewards[i]), true);

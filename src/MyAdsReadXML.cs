@@ -307,6 +307,7 @@ public class MyAdsReadXML : MonoBehaviour
 				else
 				{
 					MyDebug.Log("MMG DISABLES FOR THIS GAME");
+					IsMiniMoreGamesNeed_MainXML = false;
 				}
 			}
 		}
@@ -628,6 +629,9 @@ public class MyAdsReadXML : MonoBehaviour
 		AdDelay_LC = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("addelay_lc").Value);
 		AdDelay_LF = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("addelay_lf").Value);
 		MyAdsManager.myScript.AdDelay_Interstitial = AdtoAddelay;
+		// As in MyAdsManager.Awake, the last-shown time goes one delay in the past, so the first
+		// interstitial is not held back.
+		MyAdsManager.myScript.InterstialShownAtTime = -AdtoAddelay;
 		StartCoroutine("Load_MainXMLData");
 	}
 

@@ -90,14 +90,17 @@ public class AdsTests : GameTest, IDisposable
         Assert.True(game.RatePopupShow_UI.activeSelf && !game.SharePopupShow_UI.activeSelf);
         int coins = Coins;
         Ads.Rate_Success();
+        Ads.Rate_Success();
         Engine.Run(2.5f);
         Assert.Equal(coins + 100, Coins);
+        Assert.Equal(2, Count("Answers: Click_Rate"));
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.bottleshooter", Output);
         game.CallOut_RateShare_PopUps(1);
         Engine.Run(0.5f);
         Ads.CheckFor_Rate(10);
         Engine.Run(0.5f);
         Assert.False(game.RatePopupShow_UI.activeSelf);
+        Ads.Share_Success();
         Ads.Share_Success();
         Engine.Run(2.5f);
         Assert.Equal(coins + 200, Coins);
@@ -124,7 +127,8 @@ public class AdsTests : GameTest, IDisposable
     [Fact]
     public void Interstitials_wait_out_the_delay_and_try_the_networks_in_the_configured_order()
     {
-        Remote("GameXML", "adrotation", "adrotationorder_interstitial", "210", "addelay", "adtoaddelay", "5");
+        // A delay above the scene's 30 s does not hold back the first interstitial.
+        Remote("GameXML", "adrotation", "adrotationorder_interstitial", "210", "addelay", "adtoaddelay", "45");
         ToMenuClaimed();
         Ads.Call_Interistial(States.LevelSelection);
         Engine.Run(0.1f);
@@ -132,7 +136,7 @@ public class AdsTests : GameTest, IDisposable
         for (int i = 0; i < 2; i++)
         {
             Ads.Call_Interistial(States.InGame);
-            Engine.Run(5);
+            Engine.Run(45);
             Ads.Call_Interistial(States.LevelSelection);
             Engine.Run(0.1f);
         }
@@ -165,6 +169,10 @@ public class AdsTests : GameTest, IDisposable
         Assert.Equal(2, Count("AdMob: banner loaded"));
         Ads.ShowBannerAd(false);
         Assert.Contains("Destroying Banner", Output);
+        Engine.Run(30.1f);
+        Assert.Equal(2, Count("AdMob: banner loaded"));
+        Ads.ShowBannerAd(true);
+        Assert.Equal(3, Count("AdMob: banner loaded"));
     }
 
     [Fact]
@@ -174,7 +182,7 @@ public class AdsTests : GameTest, IDisposable
         Ads.CheckFor_PromoCode("BOTTLES100");
         Assert.Equal(600, Coins);
         Assert.Contains("Toast: 100 Coins are added Successfully", Output);
-        Ads.CheckFor_PromoCode("BOTTLES100");
+        Ads.CheckFor_PromoCode("bottles100");
         Assert.Equal(600, Coins);
         Assert.Contains("Toast: PromoCode Used Already", Output);
         Assert.Equal(0, Count("Incorrect"));
@@ -255,14 +263,26 @@ public class AdsTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void A_menu_ad_of_an_unchanged_version_is_shown_from_the_cache()
+    public void A_menu_ad_of_an_unchanged_version_is_shown_from_the_cache_and_offline_the_start_goes_on()
     {
-        MenuAd(Link("gone.png"));
-        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "game.jpg"), new byte[64]);
-        PlayerPrefs.SetString(MyAdsReadXML.MenuAdVersionprefs, "1");
-        Engine.LoadFirstScene();
-        RunUntil(() => MenuAdHandler.myScript.MenuAdObj.activeSelf, 1);
-        Assert.NotNull(MenuAdHandler.myScript.Img_MenuAd.sprite);
+        foreach (bool online in new[] { true, false })
+        {
+            Restart();
+            MenuAd(Link("gone.png"));
+            File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "game.jpg"), new byte[64]);
+            PlayerPrefs.SetString(MyAdsReadXML.MenuAdVersionprefs, "1");
+            Engine.LoadFirstScene();
+            if (online)
+            {
+                RunUntil(() => MenuAdHandler.myScript.MenuAdObj.activeSelf, 1);
+                Assert.NotNull(MenuAdHandler.myScript.Img_MenuAd.sprite);
+                continue;
+            }
+            // The network goes while the main config is on its way.
+            RunUntil(() => MyAdsReadXML.LiveVersion != null, 1);
+            Application.internetReachability = NetworkReachability.NotReachable;
+            RunUntil(() => Engine.ActiveSceneName == "MenuScene", 2);
+        }
     }
 
     // Boots with two promoted games listed in the config and lets their images arrive before the menu opens.
@@ -288,6 +308,21 @@ public class AdsTests : GameTest, IDisposable
         Assert.All(games.Take(2), g => Assert.NotNull(g.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite));
         Find<MiniMoreGamesHandler>().Call_MiniMoreGame(1);
         Assert.Contains("OpenURL: " + Store("beta"), Output);
+    }
+
+    [Fact]
+    public void Promo_codes_rate_share_and_promoted_games_turned_off_in_the_configs_stay_off()
+    {
+        Remote("GameXML", "promocode", "isneed", "0", "popup_rate", "isneed", "0", "popup_share", "isneed", "0");
+        Remote("MainXML", "minimoregames", "isneed", "1", "minimoregames", "mmgdisabledgames", "com.other.game,com.example.bottleshooter");
+        ToMenuClaimed();
+        Assert.False(Find<MiniMoreGamesHandler>().MiniMoreGamesMainObj.activeSelf);
+        Ads.CheckFor_PromoCode("bottles100");
+        Ads.CheckFor_Rate(2);
+        Ads.CheckFor_Share(3);
+        Engine.Run(1);
+        Assert.Equal(500, Coins);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

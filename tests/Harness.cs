@@ -19,9 +19,15 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        Console.SetOut(output);
+        Restart();
+    }
+
+    // A new start of the game: statics, engine and saved preferences as at the first start.
+    protected static void Restart()
+    {
         RestoreStatics();
         Engine.Reset();
-        Console.SetOut(output);
         Scenes.Register();
     }
 
