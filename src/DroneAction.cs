@@ -12,11 +12,11 @@ public class DroneAction : MonoBehaviour {
     /// </summary>
     void DownMove()
     {
-        iTween.MoveTo(gameObject, iTween.Hash("y",0.5f,"delay",0,"time",5.0f,"islocal",true,"easytype",iTween.EaseType.linear,"OnComplete","UpMove","OnCompleteTarget",gameObject));
+        iTween.MoveTo(gameObject, iTween.Hash("y",0.5f,"delay",0,"time",5.0f,"islocal",true,"easetype",iTween.EaseType.linear,"OnComplete","UpMove","OnCompleteTarget",gameObject));
     }
 
     void UpMove()
     {
-        iTween.MoveTo(gameObject, iTween.Hash("y", 0f, "delay", 0, "time", 5.0f, "islocal", true, "easytype", iTween.EaseType.linear, "OnComplete", "DownMove", "OnCompleteTarget", gameObject));
+        iTween.MoveTo(gameObject, iTween.Hash("y", 0f, "delay", 0, "time", 5.0f, "islocal", true, "easetype", iTween.EaseType.linear, "OnComplete", "DownMove", "OnCompleteTarget", gameObject));
     }
 }

@@ -62,6 +62,10 @@ public class GPGSManager : MonoBehaviour {
 
     public void CaptureScreenshot()
     {
+        if (mScreenImage != null)
+        {
+            Destroy(mScreenImage);
+        }
         mScreenImage = new Texture2D(Screen.width, Screen.height);
         mScreenImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         mScreenImage.Apply();

@@ -219,8 +219,8 @@ public class GameManager : MonoBehaviour
             LevelComplete_Tween.Instance.Check_Stars();
 
             // Progress only advances when the level just beaten is the highest unlocked one, so
-            // replaying an earlier level unlocks nothing. Level_Present then holds the next level,
-            // so the rate and share checks below pass Level_Present - 1, the level just beaten.
+            // replaying an earlier level unlocks nothing. Level_Present may then hold the next level,
+            // so the rate and share checks below pass my_levelSelected, the level just beaten.
             if (PlayerPrefs.GetInt(StaticVariables.prefs_Lvls) <= Level_Present)
             {
                 PlayerPrefs.SetInt(StaticVariables.prefs_Lvls, PlayerPrefs.GetInt(StaticVariables.prefs_Lvls) + 1);
@@ -232,8 +232,8 @@ public class GameManager : MonoBehaviour
             if (MyAdsManager.myScript)
             {
                 MyAdsManager.myScript.Call_Interistial(MyAdsManager.GameStates.LC, 1.5f, Level_Present);
-                MyAdsManager.myScript.CheckFor_Rate(Level_Present - 1, 1);
-                MyAdsManager.myScript.CheckFor_Share(Level_Present - 1, 1);
+                MyAdsManager.myScript.CheckFor_Rate(StaticVariables.my_levelSelected, 1);
+                MyAdsManager.myScript.CheckFor_Share(StaticVariables.my_levelSelected, 1);
                 MyAdsManager.myScript.Check_AchUnlock();
                 MyAdsManager.myScript.FabricEvents(MyAdsManager.TrackingEvents.ReachedLevel, Level_Present);
             }

@@ -236,6 +236,7 @@ public class GunSelectionManger : MonoBehaviour
     {
         char[] ValArr1 = PlayerPrefs.GetString(StaticVariables.TotalUnlocked_Gun).ToCharArray();
         ValArr1[1] = '1';
+        PlayerPrefs.SetString(StaticVariables.TotalUnlocked_Gun, new string(ValArr1));
         MyDebug.Log("Unlocked::" + ValArr1[1].ToString());
         Check_CurrentGun();
         CheckToShowPresentGun(CurrentGun);

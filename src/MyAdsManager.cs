@@ -451,9 +451,9 @@ public class MyAdsManager : MonoBehaviour {
                 if (MyAdsReadXML.myScript.Is_AdRotationInterstital)
                 {
                     // Uses the index moved forward by the last request without moving it again. If
-                    // no request has happened, InterstitialCount is still -1 and this indexing
-                    // fails.
-                    Interstital_ShowCalls(MyAdsReadXML.myScript.AdRotaionOrder_Interstitial[InterstitialCount]);
+                    // no request has happened, InterstitialCount is still -1 and the first entry is
+                    // used.
+                    Interstital_ShowCalls(MyAdsReadXML.myScript.AdRotaionOrder_Interstitial[Mathf.Max(InterstitialCount, 0)]);
                 }
                 else
                 {

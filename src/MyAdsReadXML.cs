@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Xml;
@@ -180,8 +181,8 @@ public class MyAdsReadXML : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fetches the shared main config from MainXMLLink. If there is no network or the request
-	/// returns an error, it uses the bundled copy instead.
+	/// Fetches the shared main config from MainXMLLink. If there is no network, the request
+	/// returns an error or its body is not XML, it uses the bundled copy instead.
 	/// </summary>
 	public IEnumerator Load_MainXMLData()
 	{
@@ -192,7 +193,16 @@ public class MyAdsReadXML : MonoBehaviour
 			if (www.error == null)
 			{
 				MyMainXML = new XmlDocument();
-				MyMainXML.LoadXml(www.text);
+				try
+				{
+					MyMainXML.LoadXml(www.text);
+				}
+				catch (XmlException ex)
+				{
+					MyDebug.Log("Xml Exception : " + ex.Message);
+					LoadLocal_MainXMLData();
+					yield break;
+				}
 				ReadData_MainXML();
 			}
 			else
@@ -414,9 +424,9 @@ public class MyAdsReadXML : MonoBehaviour
 						File.Delete(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[num2]);
 						MyDebug.Log("File Deleted Here");
 					}
-					// The new mini games version is stored only when the last config entry is
-					// handled, and only if that entry needs a download.
-					if (j >= URL_AllMiniGameAdImgs.Length - 1)
+					// The new mini games version is stored when the last entry that is shown is
+					// handled.
+					if (num2 >= num - 1)
 					{
 						PlayerPrefs.SetString(MiniMoreGamesVerprefs, MiniMoreGamesVer);
 						MyDebug.Log("[MMG] : STORED CURRENT MMG VERSION");
@@ -461,11 +471,12 @@ public class MyAdsReadXML : MonoBehaviour
 	}
 
 	/// <summary>
-	/// WebClient raises this event outside Unity's main thread, so the handler sets a flag and does
-	/// not call Unity APIs.
+	/// WebClient raises this event outside Unity's main thread, so the handler frees its client, sets
+	/// a flag and does not call Unity APIs.
 	/// </summary>
 	private void Download_FileCompletedMiniMoreMG(object sender, AsyncCompletedEventArgs e)
 	{
+		((WebClient)sender).Dispose();
 		if (e.Error == null)
 		{
 			Is_MiniMoreGamesSave = true;
@@ -487,8 +498,8 @@ public class MyAdsReadXML : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Entry point. Fetches the per-game config, falling back to the bundled copy on no network or
-	/// an error.
+	/// Entry point. Fetches the per-game config, falling back to the bundled copy on no network, an
+	/// error or a body that is not XML.
 	/// </summary>
 	public IEnumerator Load_GameXMLData()
 	{
@@ -499,7 +510,16 @@ public class MyAdsReadXML : MonoBehaviour
 			if (www.error == null)
 			{
 				MyGameXML = new XmlDocument();
-				MyGameXML.LoadXml(www.text);
+				try
+				{
+					MyGameXML.LoadXml(www.text);
+				}
+				catch (XmlException ex)
+				{
+					MyDebug.Log("Xml Exception : " + ex.Message);
+					LoadLocal_GameXMLData();
+					yield break;
+				}
 				ReadData_GameXML();
 			}
 			else
@@ -623,11 +643,10 @@ public class MyAdsReadXML : MonoBehaviour
 			ShareText = MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("sharetext").Value;
 			ShareReward = int.Parse(MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("sharereward").Value);
 		}
-		// float.Parse uses the current culture, so a comma-decimal locale can read these values
-		// differently.
-		AdtoAddelay = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("adtoaddelay").Value);
-		AdDelay_LC = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("addelay_lc").Value);
-		AdDelay_LF = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("addelay_lf").Value);
+		// The config writes decimals with a dot whatever the device's locale.
+		AdtoAddelay = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("adtoaddelay").Value, CultureInfo.InvariantCulture);
+		AdDelay_LC = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("addelay_lc").Value, CultureInfo.InvariantCulture);
+		AdDelay_LF = float.Parse(MyGameXML.SelectNodes("myadscontroler/addelay")[0].Attributes.GetNamedItem("addelay_lf").Value, CultureInfo.InvariantCulture);
 		MyAdsManager.myScript.AdDelay_Interstitial = AdtoAddelay;
 		// As in MyAdsManager.Awake, the last-shown time goes one delay in the past, so the first
 		// interstitial is not held back.
@@ -665,11 +684,12 @@ public class MyAdsReadXML : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs outside Unity's main thread. It only sets flags, and Update shows the ad or moves on to
-	/// the next scene.
+	/// Runs outside Unity's main thread. It frees its client and only sets flags, and Update shows
+	/// the ad or moves on to the next scene.
 	/// </summary>
 	private void DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
 	{
+		((WebClient)sender).Dispose();
 		if (e.Error == null)
 		{
 			Is_MenuAdImgDownloaded = true;

@@ -102,7 +102,7 @@ public class MyGamePrefs : MonoBehaviour {
 	/// <summary>
 	/// Lines up by index with StadiumList, so Sel_Stadium picks the same ground in both lists.
 	/// </summary>
-	public static  string[] StadiumNames = new string[]{"Rajiv Gandhi International Cricket Stadium","Shaheed Veer Narayan Singh International Cricket Stadium","Wankhede Stadium"};
+	public static  string[] StadiumNames = new string[]{"Rajiv Gandhi International Cricket Stadium","Eden Gardens","Wankhede Stadium"};
 
 
 

@@ -69,7 +69,7 @@ public class AdsTests : GameTest, IDisposable
     string[] Networks => Regex.Matches(Output, "(AdMob|ironSource): interstitial shown|(Unity) Ads: show video ").Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
 
     [Fact]
-    public void Boot_reads_a_remote_config_from_its_link_and_the_bundled_one_when_the_link_fails()
+    public void Boot_reads_a_remote_config_from_its_link_and_the_bundled_one_when_the_link_fails_or_is_not_XML()
     {
         Remote("GameXML", "update", "appver", "2.0", "promocode", "promocodes", "remote1,remote2");
         Environment.SetEnvironmentVariable("MAIN_XML_LINK", Link("missing.xml"));
@@ -78,6 +78,14 @@ public class AdsTests : GameTest, IDisposable
         Assert.Equal(new[] { "remote1", "remote2" }, MyAdsReadXML.myScript.Promocodes);
         Assert.True(MyAdsReadXML.myScript.Is_Discount50);
         Assert.Equal("Limited offer: 50% OFF on all packs!", MyAdsReadXML.myScript.Text_Discount50);
+
+        File.WriteAllText(Path.Combine(dir, "page.html"), "Service unavailable");
+        Environment.SetEnvironmentVariable("GAME_XML_LINK", Link("page.html"));
+        Environment.SetEnvironmentVariable("MAIN_XML_LINK", Link("page.html"));
+        Restart();
+        ToMenu();
+        Assert.Equal("1.0", MyAdsReadXML.LiveVersion);
+        Assert.True(MyAdsReadXML.myScript.Is_Discount50);
     }
 
     [Fact]
