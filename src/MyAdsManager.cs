@@ -594,9 +594,9 @@ public class MyAdsManager : MonoBehaviour {
     {
         if (MyAdsReadXML.myScript.Is_AdRotationVideo)
         {
-            // Reads RewardVideoCount without moving it forward, so it relies on
-            // Request_RewardVideo having run at least once since the -1 start.
-            Show_RewardVideo(MyAdsReadXML.myScript.AdRotaionOrder_RewardVideo[RewardVideoCount]);
+            // Reads RewardVideoCount without moving it forward; before any Request_RewardVideo
+            // (all ads turned off) it is still -1 and the first entry is used.
+            Show_RewardVideo(MyAdsReadXML.myScript.AdRotaionOrder_RewardVideo[Mathf.Max(RewardVideoCount, 0)]);
         }
         else
         {

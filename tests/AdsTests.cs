@@ -164,6 +164,13 @@ public class AdsTests : GameTest, IDisposable
         BtnAct_AdsRelated.myScript.BtnAct_CallRewardVideo(1);
         Assert.Equal("0_1_3_4_5", PlayerPrefs.GetString(GunSelectionManger.GunVideoCountPref));
         Assert.Equal(800, Coins);
+
+        // With all ads turned off no video was requested, and the first network in the rotation still pays.
+        Remote("GameXML", "adstatus", "isturnoffallads", "1");
+        Restart();
+        ToMenuClaimed();
+        BtnAct_AdsRelated.myScript.BtnAct_CallRewardVideo(0);
+        Assert.Equal(600, Coins);
     }
 
     [Fact]
