@@ -129,7 +129,7 @@ public class GPGSManager : MonoBehaviour {
 
 
         // Enable / disable logs as needed.
-        PlayGamesPlatform.MyDebugLogEnabled = true;
+        PlayGamesPlatform.DebugLogEnabled = true;
 
         // Create client configuration.
         PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder()

@@ -44,7 +44,7 @@ namespace GooglePlayGames
         {
         }
 
-        public static bool MyDebugLogEnabled { get; set; }
+        public static bool DebugLogEnabled { get; set; }
 
         public static PlayGamesPlatform Instance
         {
