@@ -179,7 +179,7 @@ public class LevelSelectionManager : MonoBehaviour {
 
 
         // Example: 30 unlocked gives (29 * 1.13) / 50 ≈ 0.66 scrollbar value.
-        var temp = ((UnlockedLvlNumbr - 1) * DragVal) / 50;
+        var temp = ((UnlockedLvlNumbr - 1) * DragVal) / TOTAL_LEVELS;
 
         iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", temp, "onupdate", "UpdateScrollVal"));
 

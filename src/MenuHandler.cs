@@ -270,7 +270,7 @@ public class MenuHandler : MonoBehaviour
             UnlockGuns_UI.GetComponent<PageAnimHandler>().Call_TweenIn();
             MySystem.MyDebug.Log("its here");
         }
-        else if ((_Popup_No == 2) && (PlayerPrefs.GetInt(StaticVariables.prefs_Lvls) < 50))
+        else if ((_Popup_No == 2) && (PlayerPrefs.GetInt(StaticVariables.prefs_Lvls) < LevelSelectionManager.TOTAL_LEVELS))
         {
             UnlockLevels_UI.GetComponent<PageAnimHandler>().Call_TweenIn();
         }
@@ -358,8 +358,8 @@ public class MenuHandler : MonoBehaviour
     }
     public void LevelUnlocked_Success()
     {
-        // 50 matches the limit checked in UnlockPopups_Method, so the level popup stops appearing.
-        PlayerPrefs.SetInt(StaticVariables.prefs_Lvls, 50);
+        // With every level unlocked, UnlockPopups_Method no longer shows the level popup.
+        PlayerPrefs.SetInt(StaticVariables.prefs_Lvls, LevelSelectionManager.TOTAL_LEVELS);
         LevelSelectionManager.Instance.Btn_UnLockAll.SetActive(false);
         LevelSelectionManager.Instance.CheckLocksLevels();
     }

@@ -107,9 +107,8 @@ public class MyAdsManager : MonoBehaviour {
         // ShowInterstitial passes from the first frame. Example: delay 45 gives -45, and at
         // Time.time 0 the test 0 >= -45 + 45 holds.
         InterstialShownAtTime = -AdDelay_Interstitial;
-        // -1 is Unity's SleepTimeout.NeverSleep, which keeps the screen on while this object
-        // lives.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on while this object lives.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Check_BannerSize(BannerAdSize);
         // The manager lives across scene loads. The myScript getter caches the first instance that
         // FindObjectOfType returns.

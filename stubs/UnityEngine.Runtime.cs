@@ -63,6 +63,11 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
