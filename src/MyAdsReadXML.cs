@@ -149,9 +149,9 @@ public class MyAdsReadXML : MonoBehaviour
 
 	private bool Is_MiniMoreGamesSave;
 
-	private int _tempsavemini = -1;
+	private int _savedMiniIndex = -1;
 
-	private int _temp;
+	private int _skippedMenuAds;
 
 	public static string MenuAdVersionprefs = "MenuAdVersion";
 
@@ -166,7 +166,7 @@ public class MyAdsReadXML : MonoBehaviour
 		{
 			if (_myScript == null)
 			{
-				_myScript = UnityEngine.Object.FindObjectOfType<MyAdsReadXML>();
+				_myScript = FindObjectOfType<MyAdsReadXML>();
 			}
 			return _myScript;
 		}
@@ -238,9 +238,9 @@ public class MyAdsReadXML : MonoBehaviour
 		{
 			MyDebug.Log("Xml Exception : " + ex.Message);
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			MyDebug.Log("Exception : " + ex2.Message);
+			MyDebug.Log("Exception : " + ex.Message);
 		}
 		ReadData_MainXML();
 	}
@@ -328,10 +328,9 @@ public class MyAdsReadXML : MonoBehaviour
 			LoadNextScene();
 			return;
 		}
-		string[] menuAdDisabledGames = MenuAdDisabledGames;
-		foreach (string a in menuAdDisabledGames)
+		foreach (string disabledGame in MenuAdDisabledGames)
 		{
-			if (a.Equals(Application.identifier))
+			if (disabledGame.Equals(Application.identifier))
 			{
 				LoadNextScene();
 				return;
@@ -341,15 +340,15 @@ public class MyAdsReadXML : MonoBehaviour
 		{
 			// The package id is the text after the first '=', so "...?id=com.a.game" gives
 			// "com.a.game". A link without '=' would throw here.
-			string text = URL_MenuAdLinkto.Split('=')[1];
-			if (MyAdsUtils.myScript.Is_GameInstalled(text) || Application.identifier == text)
+			string packageName = URL_MenuAdLinkto.Split('=')[1];
+			if (MyAdsUtils.myScript.Is_GameInstalled(packageName) || Application.identifier == packageName)
 			{
 				LoadNextScene();
 				return;
 			}
 			// The cache file is named after the last part of the package id, for example
 			// "com.a.game" becomes "game.jpg".
-			MenuAdImgPackageName = text.Substring(text.LastIndexOf('.') + 1) + ".jpg";
+			MenuAdImgPackageName = packageName.Substring(packageName.LastIndexOf('.') + 1) + ".jpg";
 			// When the stored version differs from the config's version, the cached image is
 			// stale. It is deleted and downloaded again, and the new version is recorded before
 			// the download finishes.
@@ -383,68 +382,66 @@ public class MyAdsReadXML : MonoBehaviour
 	/// </summary>
 	public void Download_MiniMoreGames()
 	{
-		int num = 0;
+		int gamesToShow = 0;
 		for (int i = 0; i < URL_AllMiniGameAdImgs.Length; i++)
 		{
 			if (!string.IsNullOrEmpty(URL_AllMiniGameAdImgs[i]))
 			{
 				MyDebug.Log("[MMG] : Download_MiniMoreGames : " + URL_AllMiniGamesLinksTo[i].Split('=')[1]);
-				string text = URL_AllMiniGamesLinksTo[i].Split('=')[1];
-				if (!MyAdsUtils.myScript.Is_GameInstalled(text) && Application.identifier != text)
+				string packageName = URL_AllMiniGamesLinksTo[i].Split('=')[1];
+				if (!MyAdsUtils.myScript.Is_GameInstalled(packageName) && Application.identifier != packageName)
 				{
-					num++;
+					gamesToShow++;
 				}
 			}
 		}
-		AllMiniMoreGamesPackageNames = new string[num];
-		AllMiniMoreGameNames = new string[num];
-		int num2 = -1;
-		int num3 = -1;
+		AllMiniMoreGamesPackageNames = new string[gamesToShow];
+		AllMiniMoreGameNames = new string[gamesToShow];
+		int shownIndex = -1;
+		int entryIndex = -1;
 		for (int j = 0; j < URL_AllMiniGameAdImgs.Length; j++)
 		{
-			// num3 goes up before the empty-image skip, so it stays equal to j and indexes
+			// entryIndex goes up before the empty-image skip, so it stays equal to j and indexes
 			// gamenames by the original position.
-			num3++;
+			entryIndex++;
 			if (string.IsNullOrEmpty(URL_AllMiniGameAdImgs[j]))
 			{
 				continue;
 			}
 			MyDebug.Log("Download_MiniMoreGames : " + URL_AllMiniGamesLinksTo[j].Split('=')[1]);
-			string text2 = URL_AllMiniGamesLinksTo[j].Split('=')[1];
-			string[] array = (IsMiniMoreGamesNeed_GameXML ? MyGameXML : MyMainXML).SelectNodes("myadscontroler/minimoregames")[0].Attributes.GetNamedItem("gamenames").Value.Split(',');
-			if (!MyAdsUtils.myScript.Is_GameInstalled(text2) && Application.identifier != text2)
+			string packageName = URL_AllMiniGamesLinksTo[j].Split('=')[1];
+			string[] gameNames = (IsMiniMoreGamesNeed_GameXML ? MyGameXML : MyMainXML).SelectNodes("myadscontroler/minimoregames")[0].Attributes.GetNamedItem("gamenames").Value.Split(',');
+			if (!MyAdsUtils.myScript.Is_GameInstalled(packageName) && Application.identifier != packageName)
 			{
-				num2++;
-				AllMiniMoreGamesPackageNames[num2] = text2.Substring(text2.LastIndexOf('.') + 1) + "_mini.jpg";
-				AllMiniMoreGameNames[num2] = array[num3];
+				shownIndex++;
+				AllMiniMoreGamesPackageNames[shownIndex] = packageName.Substring(packageName.LastIndexOf('.') + 1) + "_mini.jpg";
+				AllMiniMoreGameNames[shownIndex] = gameNames[entryIndex];
 				if (PlayerPrefs.GetString(MiniMoreGamesVerprefs) != MiniMoreGamesVer)
 				{
-					if (File.Exists(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[num2]))
+					if (File.Exists(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[shownIndex]))
 					{
-						File.Delete(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[num2]);
+						File.Delete(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[shownIndex]);
 						MyDebug.Log("File Deleted Here");
 					}
 					// The new mini games version is stored when the last entry that is shown is
 					// handled.
-					if (num2 >= num - 1)
+					if (shownIndex >= gamesToShow - 1)
 					{
 						PlayerPrefs.SetString(MiniMoreGamesVerprefs, MiniMoreGamesVer);
 						MyDebug.Log("[MMG] : STORED CURRENT MMG VERSION");
 					}
-					Download_MiniMoreMG(URL_AllMiniGameAdImgs[j], AllMiniMoreGamesPackageNames[num2]);
+					Download_MiniMoreMG(URL_AllMiniGameAdImgs[j], AllMiniMoreGamesPackageNames[shownIndex]);
 				}
-				else if (File.Exists(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[num2]))
+				else if (File.Exists(Application.persistentDataPath + "/" + AllMiniMoreGamesPackageNames[shownIndex]))
 				{
-					DirectoryInfo directoryInfo = new DirectoryInfo(Application.persistentDataPath);
-					FileInfo[] files = directoryInfo.GetFiles(AllMiniMoreGamesPackageNames[num2]);
-					foreach (FileInfo fileInfo in files)
+					foreach (FileInfo fileInfo in new DirectoryInfo(Application.persistentDataPath).GetFiles(AllMiniMoreGamesPackageNames[shownIndex]))
 					{
 						// A zero-length file is treated as a failed earlier download, so it is
 						// deleted and fetched again.
-						if (AllMiniMoreGamesPackageNames[num2].Equals(fileInfo.Name) && fileInfo.Length <= 0)
+						if (AllMiniMoreGamesPackageNames[shownIndex].Equals(fileInfo.Name) && fileInfo.Length <= 0)
 						{
 							File.Delete(Application.persistentDataPath + "/" + fileInfo.Name);
-							Download_MiniMoreMG(URL_AllMiniGameAdImgs[j], AllMiniMoreGamesPackageNames[num2]);
+							Download_MiniMoreMG(URL_AllMiniGameAdImgs[j], AllMiniMoreGamesPackageNames[shownIndex]);
 							MyDebug.Log("File Size Found Zero");
 						}
 					}
@@ -452,7 +449,7 @@ public class MyAdsReadXML : MonoBehaviour
 				}
 				else
 				{
-					Download_MiniMoreMG(URL_AllMiniGameAdImgs[j], AllMiniMoreGamesPackageNames[num2]);
+					Download_MiniMoreMG(URL_AllMiniGameAdImgs[j], AllMiniMoreGamesPackageNames[shownIndex]);
 				}
 			}
 		}
@@ -491,9 +488,9 @@ public class MyAdsReadXML : MonoBehaviour
 	{
 		if (Is_MiniMoreGamesSave)
 		{
-			_tempsavemini++;
+			_savedMiniIndex++;
 			Is_MiniMoreGamesSave = false;
-			PlayerPrefs.SetString(AllMiniMoreGamesPackageNames[_tempsavemini], "True");
+			PlayerPrefs.SetString(AllMiniMoreGamesPackageNames[_savedMiniIndex], "True");
 		}
 	}
 
@@ -549,9 +546,9 @@ public class MyAdsReadXML : MonoBehaviour
 		{
 			MyDebug.Log("Xml Exception : " + ex.Message);
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			MyDebug.Log("Exception : " + ex2.Message);
+			MyDebug.Log("Exception : " + ex.Message);
 		}
 		ReadData_GameXML();
 	}
@@ -568,8 +565,7 @@ public class MyAdsReadXML : MonoBehaviour
 		// other version keeps its ads.
 		if (Is_TurnOffAllAds)
 		{
-			string value = MyGameXML.SelectNodes("myadscontroler/adstatus")[0].Attributes.GetNamedItem("appver").Value;
-			if (value == Application.version)
+			if (MyGameXML.SelectNodes("myadscontroler/adstatus")[0].Attributes.GetNamedItem("appver").Value == Application.version)
 			{
 				Is_TurnOffAllAds = true;
 			}
@@ -608,12 +604,9 @@ public class MyAdsReadXML : MonoBehaviour
 			Check_CurrentMenuAd();
 		}
 		// Page ids are underscore-separated, for example "1_3_5".
-		string[] array = MyGameXML.SelectNodes("myadscontroler/adcanshow")[0].Attributes.GetNamedItem("showpages").Value.Split('_');
-		AdCanShowPages = TypeCasting.StrinArrayToIntArray(array);
-		string text = MyGameXML.SelectNodes("myadscontroler/adrotation")[0].Attributes.GetNamedItem("adrotationorder_interstitial").Value;
-		string text2 = MyGameXML.SelectNodes("myadscontroler/adrotation")[0].Attributes.GetNamedItem("adrotationorder_rewardvideo").Value;
-		AdRotaionOrder_Interstitial = TypeCasting.StringToIntArray(text);
-		AdRotaionOrder_RewardVideo = TypeCasting.StringToIntArray(text2);
+		AdCanShowPages = TypeCasting.StrinArrayToIntArray(MyGameXML.SelectNodes("myadscontroler/adcanshow")[0].Attributes.GetNamedItem("showpages").Value.Split('_'));
+		AdRotaionOrder_Interstitial = TypeCasting.StringToIntArray(MyGameXML.SelectNodes("myadscontroler/adrotation")[0].Attributes.GetNamedItem("adrotationorder_interstitial").Value);
+		AdRotaionOrder_RewardVideo = TypeCasting.StringToIntArray(MyGameXML.SelectNodes("myadscontroler/adrotation")[0].Attributes.GetNamedItem("adrotationorder_rewardvideo").Value);
 		// The ad requests come after the rotation orders above are filled in, because they are
 		// assumed to use them.
 		MyAdsManager.myScript.Request_InterstitialWithDelay();
@@ -631,15 +624,13 @@ public class MyAdsReadXML : MonoBehaviour
 		IsNeedSharePopUp = ((MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("isneed").Value == "1") ? true : false);
 		if (IsNeedRatePopUp)
 		{
-			string[] array2 = MyGameXML.SelectNodes("myadscontroler/popup_rate")[0].Attributes.GetNamedItem("ratelevels").Value.Split('_');
-			RateLevels = TypeCasting.StrinArrayToIntArray(array2);
+			RateLevels = TypeCasting.StrinArrayToIntArray(MyGameXML.SelectNodes("myadscontroler/popup_rate")[0].Attributes.GetNamedItem("ratelevels").Value.Split('_'));
 			RateText = MyGameXML.SelectNodes("myadscontroler/popup_rate")[0].Attributes.GetNamedItem("ratetext").Value;
 			RateReward = int.Parse(MyGameXML.SelectNodes("myadscontroler/popup_rate")[0].Attributes.GetNamedItem("raterreward").Value);
 		}
 		if (IsNeedSharePopUp)
 		{
-			string[] array3 = MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("sharelevels").Value.Split('_');
-			ShareLevels = TypeCasting.StrinArrayToIntArray(array3);
+			ShareLevels = TypeCasting.StrinArrayToIntArray(MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("sharelevels").Value.Split('_'));
 			ShareText = MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("sharetext").Value;
 			ShareReward = int.Parse(MyGameXML.SelectNodes("myadscontroler/popup_share")[0].Attributes.GetNamedItem("sharereward").Value);
 		}
@@ -656,18 +647,18 @@ public class MyAdsReadXML : MonoBehaviour
 
 	/// <summary>
 	/// Picks the first menu ad whose target is not installed and is not this app. If every target
-	/// is installed, URL_MenuAdImg keeps its earlier value, and _temp counts the targets that were
-	/// skipped.
+	/// is installed, URL_MenuAdImg keeps its earlier value, and _skippedMenuAds counts the targets
+	/// that were skipped.
 	/// </summary>
 	public void Check_CurrentMenuAd()
 	{
-		_temp = 0;
+		_skippedMenuAds = 0;
 		for (int i = 0; i < URL_AllMenuAdLinksto.Length; i++)
 		{
-			string text = URL_AllMenuAdLinksto[i].Split('=')[1];
-			if (MyAdsUtils.myScript.Is_GameInstalled(text) || Application.identifier == text)
+			string packageName = URL_AllMenuAdLinksto[i].Split('=')[1];
+			if (MyAdsUtils.myScript.Is_GameInstalled(packageName) || Application.identifier == packageName)
 			{
-				_temp++;
+				_skippedMenuAds++;
 				continue;
 			}
 			URL_MenuAdLinkto = URL_AllMenuAdLinksto[i];
