@@ -283,7 +283,7 @@ public class GameManager : MonoBehaviour
                 // Bullets offered equal the bottles still standing, e.g. a target of 10 with 7
                 // shot offers 3.
                 BulletsRequireExra_Int = BottlesPerLevels_Values[Level_Present - 1] - ShotBottlesCount;
-                ResumeBulletsMatter_Text.text = "You need " + BulletsRequireExra_Int + (" Bullet(s) to complete your target").ToString();
+                ResumeBulletsMatter_Text.text = "You need " + BulletsRequireExra_Int + " Bullet(s) to complete your target";
                 MyDebug.Log("Bottles Present" + Bottles_Present);
                 MyDebug.Log("Bullets::Need" + BulletsRequireExra_Int);
             }
@@ -291,7 +291,7 @@ public class GameManager : MonoBehaviour
             {
                 TimerResume_UI.SetActive(true);
                 TimerResume_UI.GetComponent<PageAnimHandler>().Call_TweenIn();
-                AskTimeResume_Text.text = "" + RequireTimers_Float + (" Sec").ToString();
+                AskTimeResume_Text.text = "" + RequireTimers_Float + " Sec";
             }
         }
     }

@@ -112,7 +112,6 @@ public class GunSelectionManger : MonoBehaviour
     /// </summary>
     public void CheckToShowPresentGun(int _CurrentGun)
     {
-        char[] ValArr = PlayerPrefs.GetString(StaticVariables.TotalUnlocked_Gun).ToCharArray();
         for (int i = 0; i < MyGuns.Length; i++)
         {
             MyGuns[i].SetActive(false);
@@ -209,9 +208,9 @@ public class GunSelectionManger : MonoBehaviour
     public void VideoSucces_UnlockGun()
     {
         string[] ValArr = PlayerPrefs.GetString(GunVideoCountPref).Split('_');
-        int zz = int.Parse(ValArr[CurrentGun - 1]);
-        zz--;
-        ValArr[CurrentGun - 1] = "" + zz.ToString();
+        int videosLeft = int.Parse(ValArr[CurrentGun - 1]);
+        videosLeft--;
+        ValArr[CurrentGun - 1] = "" + videosLeft.ToString();
         PlayerPrefs.SetString(GunVideoCountPref, string.Join("_", ValArr));
 
         string[] ValArr1 = PlayerPrefs.GetString(GunVideoCountPref).Split('_');

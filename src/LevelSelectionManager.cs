@@ -179,9 +179,9 @@ public class LevelSelectionManager : MonoBehaviour {
 
 
         // Example: 30 unlocked gives (29 * 1.13) / 50 ≈ 0.66 scrollbar value.
-        var temp = ((UnlockedLvlNumbr - 1) * DragVal) / TOTAL_LEVELS;
+        var scrollValue = ((UnlockedLvlNumbr - 1) * DragVal) / TOTAL_LEVELS;
 
-        iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", temp, "onupdate", "UpdateScrollVal"));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", scrollValue, "onupdate", "UpdateScrollVal"));
 
         MySystem.MyDebug.Log("came to level selection");
 

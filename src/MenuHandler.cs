@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
@@ -44,8 +43,6 @@ public class MenuHandler : MonoBehaviour
     [Header("Audios")]
     public AudioSource MenuBG_Sound;
     public AudioSource Click_Sound,PageScale_Sound;
-
-    static Dictionary<string, int> gs;
 
     void Awake()
     {
@@ -111,20 +108,19 @@ public class MenuHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameter hides the static _iPackIndex, which callers set themselves. Pages_UI needs
-    /// entries up to index 10 for the buttons below. Page 5 is the only page that shows the upgrade
-    /// camera.
+    /// Callers set the static _iPackIndex themselves. Pages_UI needs entries up to index 10 for the
+    /// buttons below. Page 5 is the only page that shows the upgrade camera.
     /// </summary>
-    public void Enable_UI_Page(int _iPackIndex)
+    public void Enable_UI_Page(int _iPageIndex)
     {
         for (int i = 0; i < Pages_UI.Length; i++)
         {
             Pages_UI[i].GetComponent<PageAnimHandler>().Call_TweenOut();
         }
-        Pages_UI[_iPackIndex].gameObject.SetActive(true);
-        Pages_UI[_iPackIndex].gameObject.transform.localScale = Vector3.one;
-        Pages_UI[_iPackIndex].GetComponent<PageAnimHandler>().Call_TweenIn();
-        if (_iPackIndex == 5)
+        Pages_UI[_iPageIndex].gameObject.SetActive(true);
+        Pages_UI[_iPageIndex].gameObject.transform.localScale = Vector3.one;
+        Pages_UI[_iPageIndex].GetComponent<PageAnimHandler>().Call_TweenIn();
+        if (_iPageIndex == 5)
         {
             UpgradeCam_Setup.SetActive(true);
         }

@@ -85,7 +85,7 @@ public class MiniMoreGamesHandler : MonoBehaviour {
     {
         for (int i = 0; i < MyAdsReadXML.myScript.URL_AllMiniGamesLinksTo.Length; i++)
         {
-            if (MyAdsReadXML.myScript.URL_AllMiniGamesLinksTo[i].Contains(MyAdsReadXML.myScript.AllMiniMoreGamesPackageNames[_index].Split(new char[1] { "_"[0] })[0]))
+            if (MyAdsReadXML.myScript.URL_AllMiniGamesLinksTo[i].Contains(MyAdsReadXML.myScript.AllMiniMoreGamesPackageNames[_index].Split('_')[0]))
             {
                 Application.OpenURL(MyAdsReadXML.myScript.URL_AllMiniGamesLinksTo[i]);
                 MyAdsManager.myScript.FabricEvents(MyAdsManager.TrackingEvents.Click_MiniMoreGames, 0);

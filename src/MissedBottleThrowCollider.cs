@@ -10,17 +10,17 @@ public class MissedBottleThrowCollider : MonoBehaviour
     public GameObject MyHit_GameObject;
     public Color MyHitColor;
 
-    void OnCollisionEnter(Collision Cold_Bottle)
+    void OnCollisionEnter(Collision Collided_Bottle)
     {
-        if ( Cold_Bottle.gameObject.CompareTag("Bottle") ||  Cold_Bottle.gameObject.CompareTag("BottleRigid"))
+        if ( Collided_Bottle.gameObject.CompareTag("Bottle") ||  Collided_Bottle.gameObject.CompareTag("BottleRigid"))
         {
             GameManager.Instance.GlassFallDown_Sound.Play();
-            Cold_Bottle.gameObject.SetActive(false);
+            Collided_Bottle.gameObject.SetActive(false);
             
-            MySystem.MyDebug.Log("False::BreakEffect" + Cold_Bottle.gameObject.tag);			
-            MyHit_GameObject = Cold_Bottle.transform.gameObject;
+            MySystem.MyDebug.Log("False::BreakEffect" + Collided_Bottle.gameObject.tag);			
+            MyHit_GameObject = Collided_Bottle.transform.gameObject;
             // Reading material makes a per-object copy. The hit bottle needs a Renderer.
-            MyHitColor = Cold_Bottle.transform.gameObject.GetComponent<Renderer>().material.color;
+            MyHitColor = Collided_Bottle.transform.gameObject.GetComponent<Renderer>().material.color;
             GameManager.Instance.InstanPrefabBroke(MyHit_GameObject,MyHitColor);
         }
     }

@@ -1272,7 +1272,7 @@ public class MyAdsManager : MonoBehaviour {
 
     #endregion
 
-    int _tempint;
+    int _checkedCodes;
     /// <summary>
     /// Matches codes case-insensitively only if the configured codes are lower case, since just the
     /// input is lowered. Each code can be redeemed once per device, with a key made from the
@@ -1284,12 +1284,12 @@ public class MyAdsManager : MonoBehaviour {
         {
             return;
         }
-        _tempint = 0;
+        _checkedCodes = 0;
         for (int i = 0; i < MyAdsReadXML.myScript.Promocodes.Length; i++)
         {
             // Counts entries checked. The "incorrect" toast fires when the last entry is reached
             // without a match, so an empty list gives no message at all.
-            _tempint += 1;
+            _checkedCodes += 1;
             if (_promocode.ToLower() == MyAdsReadXML.myScript.Promocodes[i])
             {
 
@@ -1310,7 +1310,7 @@ public class MyAdsManager : MonoBehaviour {
                     return;
                 }
             }
-            else if (_tempint >= MyAdsReadXML.myScript.Promocodes.Length)
+            else if (_checkedCodes >= MyAdsReadXML.myScript.Promocodes.Length)
             {
                 MyDebug.Log("PromoCode Entered Incorrect");
                 ToastMessage.showToast("PromoCode Entered Incorrect");
